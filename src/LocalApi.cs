@@ -141,7 +141,7 @@ public class LocalApi : MonoBehaviour {
 		Player.Instance.OnGetDeviceIdCallback(result);
 	}
 
-    public void sendStatisticsData(string name, int id, bool passed)
+    public void sendStatisticsData(string name, int id, bool passed = false)
     {
         invokeAndroidMethod("sendStatisticsData", name, id, passed);
     }

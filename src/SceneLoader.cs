@@ -148,7 +148,7 @@ public class SceneLoader : MonoBehaviour
     /// Stores the selection and opens the "Loading" scene; the battle scene itself is loaded
     /// through LoadBattleScene().
     /// </summary>
-    public void PrepareBattle(int level, Difficulties difficulty, bool autoAim)
+    public void PrepareBattle(int level, Difficulties difficulty, bool autoAim = false)
     {
 
 

@@ -38,7 +38,7 @@ public class TrailerManager
 	/// </summary>
 	/// <param name="levelID"></param>
 	/// <param name="atStart"></param>
-	public void checkTrailer(int levelID, bool atStart, Action trailerFinishBackcall)
+	public void checkTrailer(int levelID, bool atStart = true, Action trailerFinishBackcall = null)
 	{
 		// Only the first group matching both the level and the timing is played. With no match,
 		// the callback runs at once so the caller carries on.

@@ -1,0 +1,11 @@
+namespace AutoGenerator
+{
+    public enum AchieveType
+    {
+        WinBattle,
+        KillEnemy,
+        KillBoss,
+        UnlockWeapon,
+        LevelupWeapon,
+    }
+}

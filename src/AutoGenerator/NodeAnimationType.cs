@@ -1,0 +1,10 @@
+namespace AutoGenerator
+{
+    public enum NodeAnimationType
+    {
+        ClickAnim,
+        HorizontalSlideAnim,
+        VerticalSlideAnim,
+        PoliceDogAnim,
+    }
+}

@@ -1,0 +1,12 @@
+namespace AutoGenerator
+{
+    /// <summary>
+    /// The button a tutorial node points at.
+    /// </summary>
+    public enum NodeCheckTarget
+    {
+        AoeButton,
+        BattleButton,
+        LevelIcon,
+    }
+}

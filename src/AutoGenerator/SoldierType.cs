@@ -1,0 +1,9 @@
+namespace AutoGenerator
+{
+    public enum SoldierType
+    {
+        Soldier,
+        Vehicle,
+        AlienBoss,
+    }
+}

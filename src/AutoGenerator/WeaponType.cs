@@ -1,0 +1,10 @@
+namespace AutoGenerator
+{
+    public enum WeaponType
+    {
+        Rifle,
+        Cannon,
+        LaserGun,
+        GodLaser,
+    }
+}
