@@ -4,6 +4,14 @@ using AutoGenerator;
 /// <summary>
 /// Decides from a level's SceneCfgData which ground enemies come in which wave and on which route,
 /// and when the air enemies come. EnemyController asks it every frame.
+/// The level's cells (tables/SceneCfgData.tsv):
+/// CommonEnemy: ground waves split by ';', each SoldierID:count pairs split by '|', spawned in that
+///   order, e.g. "Rifleman:3|Grenadier:1;Rifleman:4". At most 6 a wave, 3 on a special wave.
+/// CommonEnemyOrder: seconds between two ground spawns, one number a wave, e.g. "2;2;1.5".
+/// SpecialEnemy: 1-based numbers (from 2) of the waves that come by the vehicle or the UFO, ';'-split.
+/// AirEnemy: groups split by ';', each seconds@AirForceType:count, seconds from the level's start,
+///   e.g. "25@Helicopter:1;60@Helicopter:2"; empty for none.
+/// DynamicObj: animals as Model:count split by '|'; empty for none.
 /// </summary>
 public class EnemySpawnAlgorithm
 {

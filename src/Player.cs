@@ -13,6 +13,7 @@ public class Player
 {
     private const string Prefix = "Player_";
     private const int NewPlayerAoe = 3;
+    private const int NewPlayerCoin = 500;
 
     /// <summary>
     /// One archive per weapon line, in this order; an upgrade changes the line's ID.
@@ -73,7 +74,7 @@ public class Player
     /// </summary>
     private void LoadArchive()
     {
-        coin = PlayerPrefs.GetInt(Prefix + "Coin", 0);
+        coin = PlayerPrefs.GetInt(Prefix + "Coin", NewPlayerCoin);
         aoe = PlayerPrefs.GetInt(Prefix + "Aoe", NewPlayerAoe);
         autoAim = PlayerPrefs.GetInt(Prefix + "AutoAim", 0);
         vip = PlayerPrefs.GetInt(Prefix + "Vip", 0) == 1;
