@@ -15,6 +15,7 @@ public class EventDelegate
 
     [SerializeField] MonoBehaviour mTarget;
     [SerializeField] string mMethodName;
+    [SerializeField] string mTypeName;
     public bool oneShot;
 
     [NonSerialized] Callback mCachedCallback;
@@ -36,16 +37,26 @@ public class EventDelegate
         mMethodName = methodName;
     }
 
+    /// <summary>
+    /// A layout's button may name only its handler's type: the object of that type is found when clicked.
+    /// </summary>
+    internal EventDelegate(string typeName, string methodName)
+    {
+        mTypeName = typeName;
+        mMethodName = methodName;
+    }
+
     public void Execute()
     {
-        if (mCachedCallback == null && mTarget != null)
-        {
-            var method = Messages.Find(mTarget.GetType(), mMethodName, 0);
-            mCachedCallback = (Callback)Delegate.CreateDelegate(typeof(Callback), mTarget, method);
-        }
         if (mCachedCallback != null)
         {
             mCachedCallback();
+            return;
+        }
+        var target = mTarget != null || mTypeName == null ? mTarget : UnityEngine.Object.FindObjectOfType(Layout.FindType(mTypeName)) as MonoBehaviour;
+        if (target != null)
+        {
+            Messages.Find(target.GetType(), mMethodName, 0).Invoke(target, null);
         }
     }
 

@@ -265,11 +265,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    list.Add(new EventDelegate(() =>
-                    {
-                        var found = (MonoBehaviour)Object.FindObjectOfType(type);
-                        Messages.Find(type, method, 0).Invoke(found, null);
-                    }));
+                    list.Add(new EventDelegate(type.Name, method));
                 }
             }
             return list;
