@@ -64,6 +64,10 @@ public class AudioManager : MonoBehaviour
         }
         else
         {
+            if (!SoundOn)
+            {
+                return;
+            }
             if (!SfxSources.TryGetValue(name, out source))
             {
                 source = gameObject.AddComponent<AudioSource>();
@@ -97,6 +101,22 @@ public class AudioManager : MonoBehaviour
             else if (BgName != null)
             {
                 PlayClip(BgName, AudioType.bg, BgLoop, BgVolume);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Sound effects setting, kept in PlayerPrefs. Turning it off stops the effects playing.
+    /// </summary>
+    public bool SoundOn
+    {
+        get { return PlayerPrefs.GetInt("SoundOn", 1) == 1; }
+        set
+        {
+            PlayerPrefs.SetInt("SoundOn", value ? 1 : 0);
+            if (!value)
+            {
+                StopAllSfx();
             }
         }
     }

@@ -28,7 +28,8 @@ public class LocalApi : MonoBehaviour {
     // Use this for initialization
     public void init()
     {
-
+        getBaseInfo();
+        getDeviceId();
     }
 
     protected void OnDestroy()

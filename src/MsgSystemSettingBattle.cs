@@ -1,11 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Settings: background music on or off.
+/// Settings: background music and sound effects on or off.
 /// </summary>
 public class MsgSystemSettingBattle : MsgBoxBase
 {
     public UILabel MusicState;
+    public UILabel SoundState;
 
     public override MsgBoxType BoxType
     {
@@ -24,6 +25,12 @@ public class MsgSystemSettingBattle : MsgBoxBase
         RefreshMusic();
     }
 
+    public void OnSoundClicked()
+    {
+        AudioManager.Instance.SoundOn = !AudioManager.Instance.SoundOn;
+        RefreshMusic();
+    }
+
     public void OnOkClicked()
     {
         Close();
@@ -36,5 +43,6 @@ public class MsgSystemSettingBattle : MsgBoxBase
     private void RefreshMusic()
     {
         MusicState.text = AudioManager.Instance.MusicOn ? "音乐：开" : "音乐：关";
+        SoundState.text = AudioManager.Instance.SoundOn ? "音效：开" : "音效：关";
     }
 }

@@ -58,13 +58,11 @@ public class Player
     }
 
     /// <summary>
-    /// Start-up: reads the archive again and asks the phone for its texts and device id.
+    /// Start-up: reads the archive again.
     /// </summary>
     public void init()
     {
         LoadArchive();
-        LocalApi.Instance.getBaseInfo();
-        LocalApi.Instance.getDeviceId();
     }
 
     #region Archive
@@ -341,6 +339,11 @@ public class Player
         GiftType? gift = giftAtMainMenu;
         giftAtMainMenu = null;
         return gift;
+    }
+
+    public bool NeedShowNewbieGift
+    {
+        get { return !newbieGiftShown; }
     }
 
     public void showNewbieGiftFinish()

@@ -169,6 +169,12 @@ public class UIFirstLoadManager : UIManagerBase
         }
 
         executeContinueGame = true;
+        // A new player is offered the newbie gift on the way in; it goes on to GotoScene.
+        if (Player.Instance.NeedShowNewbieGift)
+        {
+            showNewbieGift();
+            return;
+        }
         GotoScene();
     }
 

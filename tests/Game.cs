@@ -14,6 +14,34 @@ static class Game
         get { return AppContext.BaseDirectory; }
     }
 
+    /// The first scene, loaded and run until its menu buttons show.
+    public static UIFirstLoadManager FirstScene(string saveFolder = null)
+    {
+        Start(saveFolder);
+        Host.LoadScene("FirstLoad");
+        Host.Frames(12);
+        return UnityEngine.Object.FindObjectOfType<UIFirstLoadManager>();
+    }
+
+    /// Clicks an active object by name or path; it must be there.
+    public static void Click(string name)
+    {
+        Assert.True(Host.Click(name), name + " is not on the screen");
+        Host.Frames(1);
+    }
+
+    public static bool Shows(string name)
+    {
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.name == name || Host.Path(t).EndsWith("/" + name))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
     /// The repository's root, for the table files.
     public static string Root
     {
@@ -44,6 +72,7 @@ static class Game
                 }
             }
         }
+        ResourceRecycler.UiPrefabDictionary.Clear();
         UIFirstLoadManager.needLoadResource = true;
         UIFirstLoadManager.canExit = false;
     }

@@ -56,7 +56,7 @@ public class EventDelegate
         var target = mTarget != null || mTypeName == null ? mTarget : UnityEngine.Object.FindObjectOfType(Layout.FindType(mTypeName)) as MonoBehaviour;
         if (target != null)
         {
-            Messages.Find(target.GetType(), mMethodName, 0).Invoke(target, null);
+            Messages.Call(Messages.Find(target.GetType(), mMethodName, 0), target, null);
         }
     }
 

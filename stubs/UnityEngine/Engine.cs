@@ -35,12 +35,27 @@ namespace UnityEngine
             {
                 return false;
             }
-            object result = method.Invoke(target, method.GetParameters().Length == 1 ? new[] { arg } : null);
+            object result = Call(method, target, method.GetParameters().Length == 1 ? new[] { arg } : null);
             if (result is IEnumerator routine && target is MonoBehaviour mb)
             {
                 Engine.StartCoroutine(mb, routine, null);
             }
             return true;
+        }
+
+        /// As in Unity, an exception in a script is logged and the frame goes on.
+        internal static object Call(MethodInfo method, object target, object[] args)
+        {
+            try
+            {
+                return method.Invoke(target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Host.Errors.Add(e.InnerException);
+                Debug.LogError(e.InnerException);
+                return null;
+            }
         }
     }
 
@@ -257,7 +272,18 @@ namespace UnityEngine
             {
                 return;
             }
-            if (!c.routine.MoveNext())
+            bool more;
+            try
+            {
+                more = c.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Host.Errors.Add(e);
+                Debug.LogError(e);
+                more = false;
+            }
+            if (!more)
             {
                 c.finished = true;
                 coroutines.Remove(c);
@@ -321,7 +347,7 @@ namespace UnityEngine
             {
                 if (b.started && b.isActiveAndEnabled && !b.destroyed && Messages.Find(b.GetType(), "Update", 0) != null)
                 {
-                    Messages.Find(b.GetType(), "Update", 0).Invoke(b, null);
+                    Messages.Call(Messages.Find(b.GetType(), "Update", 0), b, null);
                 }
             }
             foreach (Coroutine c in coroutines.ToArray())
@@ -342,13 +368,13 @@ namespace UnityEngine
                 {
                     invokes.Add((i.target, i.method, i.at + Math.Max(i.repeat, FrameTime), i.repeat));
                 }
-                Messages.Find(i.target.GetType(), i.method, 0).Invoke(i.target, null);
+                Messages.Call(Messages.Find(i.target.GetType(), i.method, 0), i.target, null);
             }
             foreach (Behaviour b in Running())
             {
                 if (b.started && b.isActiveAndEnabled && !b.destroyed && Messages.Find(b.GetType(), "LateUpdate", 0) != null)
                 {
-                    Messages.Find(b.GetType(), "LateUpdate", 0).Invoke(b, null);
+                    Messages.Call(Messages.Find(b.GetType(), "LateUpdate", 0), b, null);
                 }
             }
             foreach (var d in destroys.Where(d => d.at <= Time.time + 1e-5f).ToArray())
@@ -361,18 +387,23 @@ namespace UnityEngine
             {
                 string level = pendingLevel;
                 pendingLevel = null;
-                LoadLevelNow(level);
-                if (pendingOperation != null)
+                if (LoadLevelNow(level) && pendingOperation != null)
                 {
                     pendingOperation.isDone = true;
-                    pendingOperation = null;
                 }
+                pendingOperation = null;
             }
         }
 
         /// Replaces the scene with the named layout; objects kept by DontDestroyOnLoad stay.
-        internal static void LoadLevelNow(string level)
+        internal static bool LoadLevelNow(string level)
         {
+            string file = System.IO.Path.Combine(Application.scenesPath, level + ".scene");
+            if (!System.IO.File.Exists(file))
+            {
+                Debug.LogError("Level '" + level + "' couldn't be loaded because it has not been added to the build settings.");
+                return false;
+            }
             foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad))
             {
                 DestroyNow(go);
@@ -380,7 +411,8 @@ namespace UnityEngine
             destroys.RemoveAll(d => d.target.destroyed);
             loadedLevel = level;
             Time.LevelLoaded();
-            Layout.LoadScene(System.IO.Path.Combine(Application.scenesPath, level + ".scene"));
+            Layout.LoadScene(file);
+            return true;
         }
     }
 

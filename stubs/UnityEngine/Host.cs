@@ -16,6 +16,9 @@ namespace UnityEngine
         /// Set when the game asks the shell to exit.
         public static bool Exited;
 
+        /// The exceptions the scripts threw, which Unity logs and goes on.
+        public static readonly List<Exception> Errors = new List<Exception>();
+
         public static void Start(string resourcesPath, string scenesPath, string persistentDataPath)
         {
             foreach (GameObject go in Engine.SceneObjects())
@@ -31,6 +34,7 @@ namespace UnityEngine
             Input.keyDown = null;
             PayAnswer = false;
             Exited = false;
+            Errors.Clear();
             Application.resourcesPath = resourcesPath;
             Application.scenesPath = scenesPath;
             Application.persistentDataPath = persistentDataPath;
