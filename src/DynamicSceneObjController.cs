@@ -1,4 +1,3 @@
-using System;
 using AutoGenerator;
 using UnityEngine;
 
@@ -35,8 +34,29 @@ public class DynamicSceneObjController : MonoBehaviour
         _inst = null;
     }
 
+    /// <summary>
+    /// Where the animals stand, one a child, taken in order.
+    /// </summary>
+    public Transform Points;
+
+    /// <summary>
+    /// Places each animal of the level's "Model:count|..." cell on the next point.
+    /// </summary>
     public void SetSceneCfg(SceneCfgData config)
     {
-        throw new NotImplementedException();
+        if (string.IsNullOrEmpty(config.DynamicObj))
+        {
+            return;
+        }
+        int point = 0;
+        foreach (string pair in config.DynamicObj.Split('|'))
+        {
+            string[] modelCount = pair.Split(':');
+            for (int i = 0, count = int.Parse(modelCount[1]); i < count && point < Points.childCount; i++)
+            {
+                Transform at = Points.GetChild(point++);
+                ResourceRecycler.Instance.CreateModel(modelCount[0], at.position, at.rotation, Vector3.one, true, null);
+            }
+        }
     }
 }

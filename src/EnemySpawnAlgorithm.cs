@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using AutoGenerator;
+using DatabaseExporter;
+using UnityEngine;
 
 /// <summary>
 /// Decides from a level's SceneCfgData which ground enemies come in which wave and on which route,
@@ -15,9 +19,87 @@ using AutoGenerator;
 /// </summary>
 public class EnemySpawnAlgorithm
 {
+    /// <summary>
+    /// One ground enemy to come: its row and its place in the wave.
+    /// </summary>
+    protected class GroundSpawn
+    {
+        public CommonEnemyData Data;
+        public int Order;
+    }
+
+    /// <summary>
+    /// One air enemy to come, at Time seconds after the start.
+    /// </summary>
+    protected class AirSpawn
+    {
+        public float Time;
+        public AirEnemyData Data;
+        public int GroupCount;
+        public int Index;
+    }
+
+    protected List<List<GroundSpawn>> Waves = new List<List<GroundSpawn>>();
+    protected List<float> WaveIntervals = new List<float>();
+    protected List<int> SpecialWaves = new List<int>();
+    protected List<AirSpawn> AirSpawns = new List<AirSpawn>();
+    /// <summary>
+    /// Routes handed out in the wave spawning now; they go back to RouteWayPoint when it is spawned.
+    /// </summary>
+    protected List<RouteWayPoint.RouteWayInfo> WaveRoutes = new List<RouteWayPoint.RouteWayInfo>();
+
+    protected float StartTime;
+    protected int CurrentWave;
+    protected int CurrentOrder;
+    protected float SpawnTimer;
+    protected int Spawned;
+    protected int _totalCommonEnemy;
+
     public void SetSceneInfo(SceneCfgData config)
     {
-        throw new NotImplementedException();
+        CultureInfo inv = CultureInfo.InvariantCulture;
+        foreach (string wave in Split(config.CommonEnemy, ';'))
+        {
+            List<GroundSpawn> list = new List<GroundSpawn>();
+            foreach (string pair in Split(wave, '|'))
+            {
+                string[] idCount = pair.Split(':');
+                SoldierID id = (SoldierID)Enum.Parse(typeof(SoldierID), idCount[0].Trim());
+                CommonEnemyData data = DataBaseManager.Instance.CommonEnemyDataRecords.Find(item => item.ID == id);
+                for (int i = 0, count = int.Parse(idCount[1]); i < count; i++)
+                {
+                    list.Add(new GroundSpawn() { Data = data, Order = list.Count });
+                }
+            }
+            _totalCommonEnemy += list.Count;
+            Waves.Add(list);
+        }
+        foreach (string interval in Split(config.CommonEnemyOrder, ';'))
+        {
+            WaveIntervals.Add(float.Parse(interval, inv));
+        }
+        foreach (string wave in Split(config.SpecialEnemy, ';'))
+        {
+            SpecialWaves.Add(int.Parse(wave));
+        }
+        foreach (string group in Split(config.AirEnemy, ';'))
+        {
+            string[] timeEnemy = group.Split('@');
+            string[] typeCount = timeEnemy[1].Split(':');
+            AirForceType type = (AirForceType)Enum.Parse(typeof(AirForceType), typeCount[0].Trim());
+            AirEnemyData data = DataBaseManager.Instance.AirEnemyDataRecords.Find(item => item.Type == type);
+            int count = int.Parse(typeCount[1]);
+            for (int i = 0; i < count; i++)
+            {
+                AirSpawns.Add(new AirSpawn() { Time = float.Parse(timeEnemy[0], inv), Data = data, GroupCount = count, Index = i });
+            }
+        }
+        AirSpawns.Sort((a, b) => a.Time.CompareTo(b.Time));
+    }
+
+    private static string[] Split(string cell, char separator)
+    {
+        return string.IsNullOrEmpty(cell) ? new string[0] : cell.Split(new char[] { separator }, StringSplitOptions.RemoveEmptyEntries);
     }
 
     /// <summary>
@@ -25,12 +107,12 @@ public class EnemySpawnAlgorithm
     /// </summary>
     public void SetStartTimer(float timeFromStart)
     {
-        throw new NotImplementedException();
+        StartTime = timeFromStart;
     }
 
     public bool IsCommonEnemyAndAirEnemyGeneratFinished()
     {
-        throw new NotImplementedException();
+        return CurrentWave >= Waves.Count && AirSpawns.Count == 0;
     }
 
     /// <summary>
@@ -39,16 +121,60 @@ public class EnemySpawnAlgorithm
     /// </summary>
     public void GenerateAirEnemy(out AirEnemyData data, out int waveCount, out int index, float timeFromStart)
     {
-        throw new NotImplementedException();
+        data = null;
+        waveCount = 0;
+        index = 0;
+        if (AirSpawns.Count > 0 && timeFromStart - StartTime >= AirSpawns[0].Time)
+        {
+            AirSpawn spawn = AirSpawns[0];
+            AirSpawns.RemoveAt(0);
+            data = spawn.Data;
+            waveCount = spawn.GroupCount;
+            index = spawn.Index;
+        }
     }
 
     /// <summary>
     /// Gives the ground enemy due after deltaTime more, or null data; isWaveOver is true with the
-    /// last enemy of its wave. The route comes from RouteWayPoint.GetWayInfo.
+    /// last enemy of its wave. The route comes from RouteWayPoint.GetWayInfo. Waves count from 1.
     /// </summary>
     public void GenerateCommonEnemy(out int wave, out int order, out bool isWaveOver, out CommonEnemyData data, out RouteWayPoint.RouteWayInfo route, float deltaTime)
     {
-        throw new NotImplementedException();
+        wave = CurrentWave + 1;
+        order = CurrentOrder;
+        isWaveOver = false;
+        data = null;
+        route = null;
+        if (CurrentWave >= Waves.Count)
+        {
+            return;
+        }
+        SpawnTimer += deltaTime;
+        if (SpawnTimer < WaveIntervals[Mathf.Min(CurrentWave, WaveIntervals.Count - 1)])
+        {
+            return;
+        }
+        SpawnTimer = 0f;
+        List<GroundSpawn> list = Waves[CurrentWave];
+        data = list[CurrentOrder].Data;
+        bool special = IsSpecialWave(wave);
+        route = RouteWayPoint.Instance.GetWayInfo(CurrentOrder, wave, special);
+        WaveRoutes.Add(route);
+        Spawned++;
+        CurrentOrder++;
+        if (CurrentOrder >= list.Count)
+        {
+            isWaveOver = true;
+            // The wave's routes are free again for the next wave.
+            foreach (RouteWayPoint.RouteWayInfo info in WaveRoutes)
+            {
+                RouteWayPoint.Instance.AddWayInfo(info, wave, special);
+            }
+            WaveRoutes.Clear();
+            CurrentOrder = 0;
+            CurrentWave++;
+            RouteWayPoint.Instance.OnAllWaveEnemySpawnFinish(wave);
+        }
     }
 
     /// <summary>
@@ -56,17 +182,17 @@ public class EnemySpawnAlgorithm
     /// </summary>
     public bool IsSpecialWave(int wave)
     {
-        throw new NotImplementedException();
+        return SpecialWaves.Contains(wave);
     }
 
     public int TotalCommonEnemy
     {
-        get { throw new NotImplementedException(); }
+        get { return _totalCommonEnemy; }
     }
 
     public int TotalGroundEnemyWave
     {
-        get { throw new NotImplementedException(); }
+        get { return Waves.Count; }
     }
 
     /// <summary>
@@ -74,6 +200,6 @@ public class EnemySpawnAlgorithm
     /// </summary>
     public int UnspawnEnemyCount
     {
-        get { throw new NotImplementedException(); }
+        get { return _totalCommonEnemy - Spawned; }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using AutoGenerator;
 using UnityEngine;
 
@@ -8,6 +7,14 @@ using UnityEngine;
 /// </summary>
 public class GroundEnemyAIBase : PauseAbleBase
 {
+    protected enum AIState
+    {
+        Run,
+        Ready,
+        Attack,
+        Die
+    }
+
     public CommonEnemyData EnemyData;
     public int Wave;
 
@@ -26,17 +33,37 @@ public class GroundEnemyAIBase : PauseAbleBase
     /// </summary>
     public Transform AimCenter;
 
+    protected AIState State;
+    protected Vector3 RouteEnd;
+    protected float StateTime;
+    protected GameObject AimMark;
+    protected ResourcePaire DeathEff;
+
     /// <summary>
     /// Loads the model from ResourceRecycler and fills health and speeds from EnemyData.
     /// </summary>
     public virtual void ResetEnemyData()
     {
-        throw new NotImplementedException();
+        LoadModel(EnemyData.Model);
+        Transform model = Model.GameObj.transform;
+        AimCenter = model.Find("AimCenter");
+        AimMark = model.Find("AimMark").gameObject;
+        AimMark.SetActive(false);
+        Vector3 body = model.Find("Body").lossyScale;
+        Radius = Mathf.Max(body.x, body.z) * 0.5f;
+        Hp = EnemyData.HP;
+        Speed = 1f;
+        IsDead = false;
+        EnemyController.Instance.AddEnemyInScene(this);
     }
 
     public virtual void BeginRoute(RouteWayPoint.RouteWayInfo route)
     {
-        throw new NotImplementedException();
+        transform.position = route.Begin;
+        RouteEnd = route.End;
+        transform.LookAt(RouteEnd);
+        State = AIState.Run;
+        PlayAnim("run", EnemyData.AnimationSpeed_Run);
     }
 
     /// <summary>
@@ -44,21 +71,92 @@ public class GroundEnemyAIBase : PauseAbleBase
     /// </summary>
     public virtual void SetAiming(bool isAiming)
     {
-        throw new NotImplementedException();
+        if (AimMark)
+        {
+            AimMark.SetActive(isAiming);
+        }
     }
 
     public override void OnDemage(float demage, bool isHitDirect, bool isHeadHit)
     {
-        throw new NotImplementedException();
+        if (!TakeDemage(demage, EnemyData.DropCoin))
+        {
+            return;
+        }
+        SetAiming(false);
+        State = AIState.Die;
+        StateTime = 0f;
+        PlayAnim("die", EnemyData.AnimationSpeed_Die);
+        // Rifles leave the soldier's cry, cannons and lasers their own death effect.
+        switch (WeaponController.Instance.CurrWeaponType)
+        {
+            case WeaponType.Rifle:
+                AudioManager.Instance.PlayClip(EnemyData.RifleDeadSound, AudioManager.AudioType.sfx);
+                break;
+            case WeaponType.Cannon:
+                DeathEff = ResourceRecycler.Instance.CreateEffect(EnemyData.CannonDeathEff, transform.position, Quaternion.identity, Vector3.one, true, null);
+                break;
+            default:
+                DeathEff = ResourceRecycler.Instance.CreateEffect(EnemyData.LaserDeathEff, transform.position, Quaternion.identity, Vector3.one, true, null);
+                break;
+        }
     }
 
-    public override void OnPause()
+    protected virtual void Update()
     {
-        throw new NotImplementedException();
+        float dt = GameTimer.Instance.DeltaTime;
+        StateTime += dt;
+        switch (State)
+        {
+            case AIState.Run:
+                transform.position = Vector3.MoveTowards(transform.position, RouteEnd, EnemyData.MoveSpeed * Speed * dt);
+                if (transform.position == RouteEnd)
+                {
+                    OnRouteEnd();
+                }
+                break;
+            case AIState.Ready:
+                if (StateTime >= EnemyData.Duration_Ready)
+                {
+                    State = AIState.Attack;
+                    StateTime = EnemyData.Duration_Attack;
+                }
+                break;
+            case AIState.Attack:
+                if (StateTime >= EnemyData.Duration_Attack)
+                {
+                    StateTime = 0f;
+                    PlayAnim("attack", EnemyData.AnimationSpeed_Attack);
+                    string[] sounds = { EnemyData.ShootSound, EnemyData.ShootSound2, EnemyData.ShootSound3 };
+                    AudioManager.Instance.PlayClip(sounds[Random.Range(0, sounds.Length)], AudioManager.AudioType.sfx);
+                    Shoot(EnemyData.Dph, EnemyData.HitRate);
+                }
+                break;
+            case AIState.Die:
+                if (StateTime >= EnemyData.Duration_Die)
+                {
+                    ResourceRecycler.Instance.SafeDestroyEff(ref DeathEff);
+                    Remove();
+                }
+                break;
+        }
     }
 
-    public override void OnResume()
+    /// <summary>
+    /// At the end of its route it turns to the player and readies its gun; the police dog may
+    /// take it on now.
+    /// </summary>
+    protected void OnRouteEnd()
     {
-        throw new NotImplementedException();
+        Vector3 player = Camera.main.transform.position;
+        player.y = transform.position.y;
+        transform.LookAt(player);
+        State = AIState.Ready;
+        StateTime = 0f;
+        PlayAnim("ready", EnemyData.AnimationSpeed_Ready);
+        if (PoliceDogController.IsExist())
+        {
+            PoliceDogController.Instance.checkEnemyIsAssailable(this);
+        }
     }
 }

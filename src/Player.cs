@@ -211,6 +211,7 @@ public class Player
 
     public void ResetHp()
     {
+        ReviveTimes = 0;
         hp = SceneLoader.PlayerInitHp;
     }
 
@@ -231,11 +232,17 @@ public class Player
     }
 
     /// <summary>
-    /// Not written yet: the revive bookkeeping belongs to the battle.
+    /// Revives in the running battle: ResetHp at its start clears it, and a revive counts itself
+    /// after its own ResetHp. A player who revived once fails the mission at the next death.
+    /// </summary>
+    public int ReviveTimes { get; private set; }
+
+    /// <summary>
+    /// Counts a revive.
     /// </summary>
     public void SetIndexOfRoleThr()
     {
-        throw new NotImplementedException();
+        ReviveTimes++;
     }
 
     #endregion
@@ -312,7 +319,7 @@ public class Player
 
     /// <summary>
     /// Decides which gift the main menu offers when it opens next: none after a loss or for a VIP,
-    /// the VIP offer when coming from the start, else the god weapon while it is locked.
+    /// the VIP offer when coming from the start, else the S weapon gift, then the god weapon, while locked.
     /// </summary>
     public void checkNeedShowGiftAtMainMenu(bool showGift, bool fromStart)
     {
@@ -324,6 +331,10 @@ public class Player
         if (fromStart)
         {
             giftAtMainMenu = GiftType.VipCondition;
+        }
+        else if (!IsWeaponUnlock(WeaponID.LGod))
+        {
+            giftAtMainMenu = GiftType.SWeapon;
         }
         else if (!IsWeaponUnlock(WeaponID.FinalGod))
         {
@@ -480,14 +491,14 @@ public class Player
     }
 
     /// <summary>
-    /// The player's place among 20: 20 with no stars, one place up for every 5 stars.
+    /// The player's place in the made-up ranking: 1000 with no stars, ten places up for every star.
     /// </summary>
     public RankArchive SelfRank
     {
         get
         {
             RankArchive self = new RankArchive();
-            self.Rank = Mathf.Max(1, 20 - TotalStars / 5);
+            self.Rank = Mathf.Max(1, 1000 - TotalStars * 10);
             self.Name = "我";
             self.Score = TotalStars;
             return self;
@@ -495,7 +506,8 @@ public class Player
     }
 
     /// <summary>
-    /// The 19 other places of the top 20, named from the fake name table.
+    /// The 19 made-up players of the 20 places around the player's own (the top 20 while the
+    /// player is in the top 10), named from the fake name table.
     /// </summary>
     public List<RankArchive> RankList
     {
@@ -504,7 +516,8 @@ public class Player
             List<RankArchive> list = new List<RankArchive>();
             List<FakeNameData> names = DataBaseManager.Instance.FakeNameDataRecords;
             int selfRank = SelfRank.Rank;
-            for (int rank = 1; rank <= 20; rank++)
+            int first = Mathf.Max(1, selfRank - 10);
+            for (int rank = first; rank < first + 20; rank++)
             {
                 if (rank == selfRank)
                 {
@@ -512,12 +525,9 @@ public class Player
                 }
                 RankArchive other = new RankArchive();
                 other.Rank = rank;
-                if (names.Count > 0)
-                {
-                    FakeNameData name = names[list.Count % names.Count];
-                    other.Name = name.SecondName + name.FirstName;
-                }
-                other.Score = (21 - rank) * 5;
+                FakeNameData name = names[rank * 7 % names.Count];
+                other.Name = name.SecondName + " " + name.FirstName;
+                other.Score = (1000 - rank) / 10;
                 list.Add(other);
             }
             return list;

@@ -15,26 +15,33 @@ public class ViewMain : ViewBase
     private static readonly WeaponValueType[] ValueTypes = { WeaponValueType.Demage, WeaponValueType.Range, WeaponValueType.Speed };
 
     public UILabel Coin;
-    public UILabel AchieveCount;
+    /// <summary>
+    /// Shown while an achievement reward waits to be claimed; holds the count.
+    /// </summary>
     public Transform AchieveTip;
+    public UILabel AchieveCount;
 
     public UILabel WeaponName;
     public UILabel UnlockPrice;
     public BtnGotoBattle BtnBattle;
     public BtnWeaponUpgrade BtnUpgrade;
+    /// <summary>
+    /// The values of the shown weapon, in the order of ValueTypes.
+    /// </summary>
+    public UILabel[] Values;
 
     /// <summary>
-    /// The level-up panel, shown while expanded.
+    /// The level-up panel, shown while expanded; its arrays follow ValueTypes.
     /// </summary>
     public Transform ExpandRoot;
     public UILabel[] ValueNames;
     public UILabel[] ValueLevels;
     public UILabel[] LevelUpCosts;
     /// <summary>
-    /// The quality upgrade, offered at full level when a next quality exists.
+    /// The advance to the next quality, offered at full level when the type has one.
     /// </summary>
-    public Transform UpgradeRoot;
-    public UILabel UpgradePrice;
+    public Transform AdvanceRoot;
+    public UILabel AdvancePrice;
 
     /// <summary>
     /// Set by the tutorial that points at the level-up button; the panel then opens.
@@ -84,7 +91,7 @@ public class ViewMain : ViewBase
         GiftType? gift = Player.Instance.TakeGiftAtMainMenu();
         if (gift.HasValue)
         {
-            ViewGift.Instance.show(gift.Value, null, null);
+            ShowGift(gift.Value);
         }
         if (NewbieTutorialManager.Instance.needShowMainUI())
         {
@@ -141,13 +148,14 @@ public class ViewMain : ViewBase
         for (int i = 0; i < ValueTypes.Length; i++)
         {
             WeaponValueType type = ValueTypes[i];
+            Values[i].text = data.GetWeaponValue(type).ToString();
             ValueNames[i].text = StaticData.GetWeaponValueName(type);
             ValueLevels[i].text = data.GetWeaponLevel(type) + "/" + data.GetWeaponMaxLevel(type);
             LevelUpCosts[i].text = data.GetCurrentLevelUpCost(type).ToString();
         }
         bool canUpgrade = data.Unlocked && data.IsFullLevel() && data.Quality < WeaponQuality.God && data.GetNextLevelData() != null;
-        UpgradeRoot.gameObject.SetActive(Expanded && canUpgrade);
-        UpgradePrice.text = canUpgrade ? data.GetUpgradePrice().ToString() : string.Empty;
+        AdvanceRoot.gameObject.SetActive(Expanded && canUpgrade);
+        AdvancePrice.text = canUpgrade ? data.GetUpgradePrice().ToString() : string.Empty;
     }
 
     /// <summary>
@@ -231,7 +239,7 @@ public class ViewMain : ViewBase
     public void OnOneToTopClicked()
     {
         WeaponArchiveData data = CurrentWeapon;
-        if (data.IsFullLevel() || !Pay(data.GetLevelUpMaxCost()))
+        if (!Pay(data.GetLevelUpMaxCost()))
         {
             return;
         }
@@ -257,7 +265,7 @@ public class ViewMain : ViewBase
     protected void LevelUp(WeaponValueType type)
     {
         WeaponArchiveData data = CurrentWeapon;
-        if (!data.Unlocked || data.GetWeaponLevel(type) >= data.GetWeaponMaxLevel(type) || !Pay(data.GetCurrentLevelUpCost(type)))
+        if (!data.Unlocked || !Pay(data.GetCurrentLevelUpCost(type)))
         {
             return;
         }
@@ -269,10 +277,10 @@ public class ViewMain : ViewBase
     /// <summary>
     /// Moves the shown weapon to its next quality; the model changes with it.
     /// </summary>
-    public void OnUpgradeClicked()
+    public void OnAdvanceClicked()
     {
         WeaponArchiveData data = CurrentWeapon;
-        if (!UpgradeRoot.gameObject.activeSelf || !Pay(data.GetUpgradePrice()))
+        if (!AdvanceRoot.gameObject.activeSelf || !Pay(data.GetUpgradePrice()))
         {
             return;
         }
@@ -300,7 +308,7 @@ public class ViewMain : ViewBase
 
     public void OnTreasureBoxClicked()
     {
-        Statistical.Instance.statisticalByID(Statistical.StatisticalID.FirstClickLotteryBtn);
+        Statistical.Instance.statisticalByID(Statistical.StatisticalID.ClickLotteryBtn);
         CloseView();
         WeaponDisplay.CloseView();
         ViewBuyTreasureBox view = UIMainMenuManager.Instance.GetView(ViewType.BuyTreasureBox) as ViewBuyTreasureBox;
@@ -309,7 +317,7 @@ public class ViewMain : ViewBase
 
     public void OnAddCoinClicked()
     {
-        Statistical.Instance.statisticalByID(Statistical.StatisticalID.FirstClickCoinAddBtn);
+        Statistical.Instance.statisticalByID(Statistical.StatisticalID.ClickCoinAddBtn);
         ViewCoinRecharge view = UIMainMenuManager.Instance.GetView(ViewType.CoinRecharge) as ViewCoinRecharge;
         view.Show();
     }
@@ -317,6 +325,28 @@ public class ViewMain : ViewBase
     public void OnGiftClicked()
     {
         Statistical.Instance.statisticalByID(Statistical.StatisticalID.ClickVIPBtn);
-        ViewGift.Instance.show(Player.Instance.IsVip() ? GiftType.VipShow : GiftType.VipCondition, null, null);
+        ShowGift(Player.Instance.IsVip() ? GiftType.VipShow : GiftType.VipCondition);
+    }
+
+    /// <summary>
+    /// Shows a gift; the VIP offer lists which of the weapon gifts are bought.
+    /// </summary>
+    protected void ShowGift(GiftType type)
+    {
+        ViewGift.Instance.show(type, RefreshAfterGift, null);
+        WidgetVipCondition condition = ViewGift.Instance.GetComponentInChildren<WidgetVipCondition>();
+        if (condition != null)
+        {
+            condition.RefreshCondition(true, Player.Instance.IsWeaponUnlock(WeaponID.FinalGod), Player.Instance.IsWeaponUnlock(WeaponID.LGod), false);
+        }
+    }
+
+    /// <summary>
+    /// A bought gift may have unlocked the shown weapon.
+    /// </summary>
+    protected void RefreshAfterGift()
+    {
+        WeaponDisplay.RefreshWeapon(CurrentWeapon);
+        Refresh();
     }
 }

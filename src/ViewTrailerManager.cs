@@ -193,8 +193,8 @@ public class ViewTrailerManager : MonoBehaviour
 		else
 		{
 			AutoGenerator.TrailerData data = trailerFormatData.dataList[dialogIndex - 1];
-			Npc.SetActive(data.IsPlayerTalk);
-			currentRole.SetActive(!data.IsPlayerTalk);
+			Npc.SetActive(!data.IsPlayerTalk);
+			currentRole.SetActive(data.IsPlayerTalk);
 			tipTextArr = data.DialogText.ToCharArray();
 			showTextAnim = true;
 		}

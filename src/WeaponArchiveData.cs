@@ -266,6 +266,19 @@ public class WeaponArchiveData : SerializeAble
     public int GetLevelUpMaxCost()
     {
         int retVal = 0;
+        // Every level still to buy on the three attributes.
+        for (int i = DamageLevel; i < DamageList.Count; i++)
+        {
+            retVal += DamageList[i].Price;
+        }
+        for (int i = SpeedLevel; i < SpeedList.Count; i++)
+        {
+            retVal += SpeedList[i].Price;
+        }
+        for (int i = RangeLevel; i < RangeList.Count; i++)
+        {
+            retVal += RangeList[i].Price;
+        }
         return retVal;
     }
 
@@ -439,7 +452,7 @@ public class WeaponArchiveData : SerializeAble
     public int GetUpgradePrice()
     {
         var weaponlist = DatabaseExporter.DataBaseManager.Instance.WeaponDataRecords;
-        var nextdata = weaponlist.Find(tmp => (int)tmp.Quality == (int)this.Quality + 1);
+        var nextdata = weaponlist.Find(tmp => tmp.Type == this.Type && (int)tmp.Quality == (int)this.Quality + 1);
         return (int)nextdata.Coin;
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using AutoGenerator;
 using UnityEngine;
 
@@ -10,6 +9,11 @@ public class WeaponInstance : MonoBehaviour
 {
     protected WeaponID ID;
     protected WeaponType Type;
+
+    public Animation FireAnim;
+    public ParticleSystem Muzzle;
+    public GameObject Normal;
+    public GameObject Gold;
 
     public void SetWeapon(WeaponID id, WeaponType type)
     {
@@ -38,26 +42,37 @@ public class WeaponInstance : MonoBehaviour
     /// </summary>
     public void DoFire()
     {
-        throw new NotImplementedException();
+        FireAnim.Stop();
+        FireAnim.Play("fire");
+        Muzzle.Play(true);
+        AudioManager.Instance.PlayClip(WeaponController.Instance.CurrentWeaponData.PrototypeData.ShootSound, AudioManager.AudioType.sfx);
     }
 
+    /// <summary>
+    /// The muzzle burns while the trigger is held.
+    /// </summary>
     public void OnBeginShooting()
     {
-        throw new NotImplementedException();
+        Muzzle.Play(true);
     }
 
     public void OnStopShooting()
     {
-        throw new NotImplementedException();
+        Muzzle.Stop(true);
     }
 
+    /// <summary>
+    /// The gold look of Rampage, and back.
+    /// </summary>
     public void ChangeToGold()
     {
-        throw new NotImplementedException();
+        Normal.SetActive(false);
+        Gold.SetActive(true);
     }
 
     public void ChangeToNormal()
     {
-        throw new NotImplementedException();
+        Normal.SetActive(true);
+        Gold.SetActive(false);
     }
 }

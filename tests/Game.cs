@@ -23,6 +23,24 @@ static class Game
         return UnityEngine.Object.FindObjectOfType<UIFirstLoadManager>();
     }
 
+    /// The main menu of a player past the first tutorials (and, when asked, the main menu's own),
+    /// reached through Continue, with the start's VIP offer closed.
+    public static ViewMain MainMenu(string saveFolder = null, bool menuTutorialDone = true)
+    {
+        FirstScene(saveFolder);
+        Player.Instance.showNewbieGiftFinish();
+        Player.Instance.updateTutorialData(100, 2);
+        Player.Instance.updateTutorialData(500, 1);
+        if (menuTutorialDone)
+        {
+            Player.Instance.updateTutorialData(200, 1);
+        }
+        Click("ContinueButton");
+        Host.Frames(3);
+        Click("WidgetGiftVip/Back");
+        return UIMainMenuManager.Instance.GetView(ViewType.Main) as ViewMain;
+    }
+
     /// Clicks an active object by name or path; it must be there.
     public static void Click(string name)
     {
@@ -40,6 +58,19 @@ static class Game
             }
         }
         return false;
+    }
+
+    /// The text of an active label, by name or path end.
+    public static string Text(string name)
+    {
+        foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+        {
+            if (label.gameObject.activeInHierarchy && (label.name == name || Host.Path(label.transform).EndsWith("/" + name)))
+            {
+                return label.text;
+            }
+        }
+        return null;
     }
 
     /// The repository's root, for the table files.

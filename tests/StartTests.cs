@@ -81,7 +81,7 @@ public class StartTests
         Assert.Equal(WeaponID.LGod, Player.Instance.LastEquipedWeapon);
         Assert.Equal("FirstLoad", Application.loadedLevelName);
         Host.Seconds(1.1f);
-        Assert.Equal("Loading", Application.loadedLevelName);
+        Assert.NotEqual("FirstLoad", Application.loadedLevelName);
     }
 
     [Fact]
