@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +9,16 @@ public class BuffController : MonoBehaviour
     protected Vector3 FlyBegin;
     protected Vector3 FlyEnd;
     protected BuffBase _currentBuff = null;
+
+    /// <summary>
+    /// How fast a buff box flies, in units a second.
+    /// </summary>
+    protected const float FlySpeed = 8f;
+
+    /// <summary>
+    /// The boxes in the air and the buff each carries.
+    /// </summary>
+    protected Dictionary<Transform, BuffGenerator.BuffType> Dropping = new Dictionary<Transform, BuffGenerator.BuffType>();
 
     protected static BuffController _inst = null;
     public static BuffController Instance
@@ -54,11 +64,17 @@ public class BuffController : MonoBehaviour
 
     /// <summary>
     /// Sends a buff of this type flying from FlyBegin to FlyEnd, with a "BuffHitter" collider the
-    /// player can shoot.
+    /// player can shoot. Its model is "BuffBox" and the type's name; a guide arrow points at it
+    /// while it is out of sight.
     /// </summary>
     public void BuffDropping(BuffGenerator.BuffType type)
     {
-        throw new NotImplementedException();
+        GameObject go = new GameObject("BuffBox");
+        StaticFlyObject box = go.AddComponent<StaticFlyObject>();
+        box.SetFlyInfo(FlyBegin, FlyEnd, FlySpeed);
+        box.SetModel("BuffBox" + type);
+        Dropping.Add(go.transform, type);
+        CharacterGuideManager.Instance.addGuideCharacter(go.transform, GuideType.GiftGuide);
     }
 
     /// <summary>
@@ -66,7 +82,42 @@ public class BuffController : MonoBehaviour
     /// </summary>
     public void OnDropBuffBeHited(Transform hitter)
     {
-        throw new NotImplementedException();
+        StaticFlyObject box = NGUITools.FindInParents<StaticFlyObject>(hitter);
+        BuffGenerator.BuffType type;
+        if (box == null || !Dropping.TryGetValue(box.transform, out type))
+        {
+            return;
+        }
+        RemoveBox(box.transform);
+        box.DestroyModel();
+        ClearAllBuff();
+        _currentBuff = CreateBuff(type);
+        _currentBuff.BeginBuff();
+    }
+
+    protected static BuffBase CreateBuff(BuffGenerator.BuffType type)
+    {
+        switch (type)
+        {
+            case BuffGenerator.BuffType.Boom:
+                return new BuffBoom();
+            case BuffGenerator.BuffType.Frost:
+                return new BuffFrost();
+            case BuffGenerator.BuffType.Rampage:
+                return new BuffRampage();
+            case BuffGenerator.BuffType.Immune:
+                return new BuffImmune();
+            case BuffGenerator.BuffType.Healing:
+                return new BuffHealing();
+            default:
+                return new BuffChangeWeapon();
+        }
+    }
+
+    protected void RemoveBox(Transform box)
+    {
+        Dropping.Remove(box);
+        CharacterGuideManager.Instance.removeGuideCharacter(box);
     }
 
     public void ClearAllBuff()
@@ -81,6 +132,14 @@ public class BuffController : MonoBehaviour
 
     void Update()
     {
+        // A box that reached FlyEnd unshot has destroyed itself: the buff is lost.
+        foreach (Transform box in new List<Transform>(Dropping.Keys))
+        {
+            if (!box)
+            {
+                RemoveBox(box);
+            }
+        }
         if (_currentBuff == null)
         {
             return;

@@ -64,6 +64,11 @@ public abstract class EnemyBase : HitAble
         EnemyController.Instance.AddComboCount();
         EnemyController.Instance.RemoveEnemyInScene(this);
         EnemyController.Instance.RefreshLevelProcess();
+        // One kill in five, on average, drops a buff from the sky.
+        if (Random.value < 0.2f)
+        {
+            EnemyController.Instance.CheckBuffGen();
+        }
         return true;
     }
 

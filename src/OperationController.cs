@@ -316,7 +316,8 @@ public class OperationController : MonoBehaviour {
 		}
 		if(!ret)
 		{
-			TrailerManager.Instance.checkTrailer(SceneLoader.Instance.CurrentLevel);
+			// The aim is the player's once the start trailer ends; the shooting tutorial starts then.
+			TrailerManager.Instance.checkTrailer(SceneLoader.Instance.CurrentLevel, true, () => UIBattleManager.Instance.StartCoroutine(UIBattleManager.Instance.fireTutorialHandler()));
 		}
     }
 		private float MinDownAngle {

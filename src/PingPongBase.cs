@@ -1,25 +1,30 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves its object back and forth between its start and start + Offset, once each way per
-/// Period seconds of game time.
+/// Makes a guided model blink: its material colour goes to white and back once each way per
+/// Period seconds of game time. DummyGuide puts the colour back and turns this off when its guide
+/// ends.
 /// </summary>
 public class PingPongBase : MonoBehaviour
 {
-    public Vector3 Offset = Vector3.up * 0.5f;
     public float Period = 0.5f;
 
-    private Vector3 _startPosition;
+    private Material _material;
+    private Color _from;
     private float _time;
 
-    void Awake()
+    /// <summary>
+    /// Start runs after every Awake, so the colour a guide gave the model in its Awake is the one kept.
+    /// </summary>
+    void Start()
     {
-        _startPosition = transform.localPosition;
+        _material = GetComponent<MeshRenderer>().material;
+        _from = _material.GetColor("_Color");
     }
 
     void Update()
     {
         _time += GameTimer.Instance.DeltaTime;
-        transform.localPosition = _startPosition + Offset * (Mathf.PingPong(_time, Period) / Period);
+        _material.SetColor("_Color", Color.Lerp(_from, Color.white, Mathf.PingPong(_time, Period) / Period));
     }
 }

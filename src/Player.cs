@@ -451,11 +451,12 @@ public class Player
     }
 
     /// <summary>
-    /// The main menu opens on the level select when set; kept by SceneLoader.
+    /// The main menu opens on the level select when set (kept by SceneLoader), unless the
+    /// tutorial's main-menu node is due.
     /// </summary>
     public bool isShowSelectLevel
     {
-        get { return SceneLoader.Instance.KeepLevelSelectShow; }
+        get { return SceneLoader.Instance.KeepLevelSelectShow && !NewbieTutorialManager.Instance.needShowMainUI(); }
         set { SceneLoader.Instance.KeepLevelSelectShow = value; }
     }
 

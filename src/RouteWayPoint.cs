@@ -542,7 +542,11 @@ public class RouteWayPoint : MonoBehaviour
     /// </summary>
     public virtual void OnAllWaveEnemySpawnFinish(int wave)
     {
-         
+        // The tutorial level teaches the air strike once its fourth wave is out.
+        if (wave == 4)
+        {
+            UIBattleManager.Instance.StartCoroutine(UIBattleManager.Instance.aoeTutorialHandler());
+        }
     }
 
 

@@ -33,8 +33,10 @@ public class SlideTutorial : MonoBehaviour
 
             if (Input.touchCount > 0)
             {
-                ViewTutorialManager.Instance.finishNodeTutorial();
+                // Cleared first: finishing may show the next slide node, which sets NeedCheck again.
                 NeedCheck = false;
+                currentWaitTime = 0;
+                ViewTutorialManager.Instance.finishNodeTutorial();
             }
         }
     }

@@ -106,5 +106,7 @@ static class Game
         ResourceRecycler.UiPrefabDictionary.Clear();
         UIFirstLoadManager.needLoadResource = true;
         UIFirstLoadManager.canExit = false;
+        // A test that ended in a trailer leaves this static flag set.
+        typeof(ViewTrailerManager).GetField("showViewTrailer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
     }
 }

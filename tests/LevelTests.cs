@@ -5,12 +5,15 @@ using Xunit;
 /// The level select: pages, level buttons and stars, the locked-chapter dialogue, auto aim, the way into battle.
 public class LevelTests
 {
-    /// The main menu as a won battle leaves it: the level select on that level; stars[i] won on level i + 1.
+    /// The main menu as a won battle leaves a player past the tutorials: the level select on that level;
+    /// stars[i] won on level i + 1.
     static ViewLevelSelect AfterBattle(int level, params int[] stars)
     {
         Game.FirstScene();
         Player.Instance.updateTutorialData(100, 2);
         Player.Instance.updateTutorialData(500, 1);
+        Player.Instance.updateTutorialData(200, 1);
+        Player.Instance.updateTutorialData(300, 2);
         for (int i = 0; i < stars.Length; i++)
         {
             Player.Instance.SetLevelStars(i + 1, stars[i]);

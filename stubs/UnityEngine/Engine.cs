@@ -377,6 +377,7 @@ namespace UnityEngine
                     Messages.Call(Messages.Find(b.GetType(), "LateUpdate", 0), b, null);
                 }
             }
+            Render();
             foreach (var d in destroys.Where(d => d.at <= Time.time + 1e-5f).ToArray())
             {
                 destroys.Remove(d);
@@ -392,6 +393,22 @@ namespace UnityEngine
                     pendingOperation.isDone = true;
                 }
                 pendingOperation = null;
+            }
+        }
+
+        /// The renderer draws nothing, but hands each enabled camera's image to the image effects on its object.
+        static void Render()
+        {
+            foreach (Camera camera in Object.FindObjectsOfType<Camera>().Where(c => c.enabled))
+            {
+                foreach (Behaviour b in camera.gameObject.components.OfType<Behaviour>().Where(b => b.enabled && b.started && !b.destroyed).ToArray())
+                {
+                    MethodInfo effect = Messages.Find(b.GetType(), "OnRenderImage", 2);
+                    if (effect != null)
+                    {
+                        Messages.Call(effect, b, new object[] { new RenderTexture(), new RenderTexture() });
+                    }
+                }
             }
         }
 

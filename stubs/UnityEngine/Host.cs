@@ -32,6 +32,8 @@ namespace UnityEngine
             AndroidJavaObject.Reset();
             Input.touch = null;
             Input.keyDown = null;
+            // Each start draws the same numbers, so a run can be repeated.
+            Random.InitState(0);
             PayAnswer = false;
             Exited = false;
             Errors.Clear();

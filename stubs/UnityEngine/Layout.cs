@@ -319,6 +319,25 @@ namespace UnityEngine
             {
                 return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1f);
             }
+            if (type == typeof(Shader))
+            {
+                return Shader.Find(text);
+            }
+            if (type == typeof(Material))
+            {
+                // A shader name and, after '@', the material's colour: Transparent/Diffuse@1,1,1,0
+                string[] parts = text.Split('@');
+                Material material = new Material(Shader.Find(parts[0]));
+                if (parts.Length > 1)
+                {
+                    material.color = (Color)Parse(typeof(Color), parts[1]);
+                }
+                return material;
+            }
+            if (type == typeof(AnimationClip))
+            {
+                return new AnimationClip { name = text };
+            }
             if (type == typeof(AnimationCurve))
             {
                 return new AnimationCurve(text.Split('|').Select(k => (Vector2)Parse(typeof(Vector2), k)).Select(k => new Keyframe(k.x, k.y)).ToArray());
