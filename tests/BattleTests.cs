@@ -9,26 +9,6 @@ using Xunit;
 /// trailers, auto aim and the level statistics.
 public class BattleTests
 {
-    /// A player past the first tutorials, in the level's battle scene, its start trailer skipped.
-    static void Battle(int level, bool autoAim = false)
-    {
-        Game.FirstScene();
-        Player.Instance.updateTutorialData(100, 2);
-        Player.Instance.updateTutorialData(500, 1);
-        SceneLoader.Instance.PrepareBattle(level, Difficulties.Normal, autoAim);
-        Host.Frames(6);
-        Assert.Equal(SceneLoader.Instance.CurrentCfgData.SceneName, Application.loadedLevelName);
-        SkipTrailer();
-    }
-
-    static void SkipTrailer()
-    {
-        while (ViewTrailerManager.ShowViewTrailer)
-        {
-            Game.Click("Skip");
-        }
-    }
-
     static EnemyController Enemies
     {
         get { return EnemyController.Instance; }
@@ -87,7 +67,7 @@ public class BattleTests
     [Fact]
     public void WavesComeInTurnTheVehicleBringsTheSpecialOneAndAirEnemiesFlyOnTime()
     {
-        Battle(3);
+        Game.Battle(3);
         Host.Seconds(5);
         Assert.Equal(2, Enemies.GroundEnemySet.Count);
         Assert.All(Enemies.GroundEnemySet, e => Assert.Equal(1, e.Wave));
@@ -118,7 +98,7 @@ public class BattleTests
     [Fact]
     public void DraggingTurnsTheViewWithinItsLimitsAndTheFireZoneShootsTheEnemyUnderTheSight()
     {
-        Battle(1);
+        Game.Battle(1);
         Transform rig = OperationController.Instance.RotateTrans;
         Host.Touch(300, 400, 38, 0);
         Host.Frames(2);
@@ -146,7 +126,7 @@ public class BattleTests
     [Fact]
     public void AHeadshotKillsPaysCountsAndMakesACombo()
     {
-        Battle(1);
+        Game.Battle(1);
         Player.Instance.BuyVip();
         WeaponController.Instance.DoChangeWeapon();
         Assert.Equal(15f, WeaponController.Instance.Demage);
@@ -173,7 +153,7 @@ public class BattleTests
     [Fact]
     public void ShotAnimalsChangeStateAndExplodeKillingTheEnemiesInRange()
     {
-        Battle(1);
+        Game.Battle(1);
         GroundEnemyAIBase enemy = Arrived();
         DynamicSceneObj animal = UnityEngine.Object.FindObjectsOfType<DynamicSceneObj>().First();
         animal.transform.position = enemy.transform.position + new Vector3(3, 0, 0);
@@ -193,7 +173,7 @@ public class BattleTests
     [Fact]
     public void EnemiesAtTheirRoutesEndShootTheHealthBarDownWithBloodOnScreen()
     {
-        Battle(1);
+        Game.Battle(1);
         for (int i = 0; i < 900 && Player.Instance.Hp == 100f; i++)
         {
             Host.Frames(1);
@@ -208,7 +188,7 @@ public class BattleTests
     [Fact]
     public void WinningShowsTheEndTrailerTheBoxThenStarsCoinsAndSavesTheNextLevel()
     {
-        Battle(1);
+        Game.Battle(1);
         int coin = Player.Instance.Coin;
         for (int wave = 0; wave < 4; wave++)
         {
@@ -218,7 +198,7 @@ public class BattleTests
         Host.Frames(2);
         Assert.True(Enemies.IsBattleEnd);
         Assert.True(ViewTrailerManager.ShowViewTrailer);
-        SkipTrailer();
+        Game.SkipTrailer();
         Host.Seconds(2.1f);
         Assert.True(View<ViewTreasureBoxBattle>(ViewType.TreasureBoxBattle).IsVisible());
         Game.Click("BtnOpen");
@@ -239,7 +219,7 @@ public class BattleTests
     [Fact]
     public void DyingOffersARevivalOnceThenTheMissionFailsAfterSlowMotion()
     {
-        Battle(1);
+        Game.Battle(1);
         Host.Seconds(3);
         EnemyBase.HurtPlayer(200);
         Assert.True(GameTimer.Instance.Pause);
@@ -264,7 +244,7 @@ public class BattleTests
     [Fact]
     public void TheFailedCountdownGoesBackToTheMenuAfterTenSeconds()
     {
-        Battle(1);
+        Game.Battle(1);
         EnemyBase.HurtPlayer(200);
         Host.Seconds(10.1f);
         Host.Frames(2);
@@ -274,7 +254,7 @@ public class BattleTests
     [Fact]
     public void PauseStopsEnemiesUntilResumeAndBackSavesAndLeaves()
     {
-        Battle(1);
+        Game.Battle(1);
         Host.Seconds(4);
         GroundEnemyAIBase enemy = Enemies.GroundEnemySet[0];
         Vector3 at = enemy.transform.position;
@@ -321,7 +301,7 @@ public class BattleTests
     [Fact]
     public void AutoAimTurnsToTheNearestEnemyAndFiresUntilAFingerTouches()
     {
-        Battle(1, autoAim: true);
+        Game.Battle(1, autoAim: true);
         Host.Seconds(4);
         Assert.Equal(1, Player.Instance[AchieveType.KillEnemy].AchieveCount);
         Assert.NotEqual(0f, OperationController.Instance.RotateTrans.eulerAngles.y);
@@ -339,7 +319,7 @@ public class BattleTests
         Console.SetOut(output);
         try
         {
-            Battle(1);
+            Game.Battle(1);
             EnemyBase.HurtPlayer(200);
         }
         finally

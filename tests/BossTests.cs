@@ -7,30 +7,10 @@ using Xunit;
 /// the VIP's police dog.
 public class BossTests
 {
-    /// A player past the first tutorials (and, when asked, a VIP past the dog's), in the level's
-    /// battle, its start trailer skipped.
-    static void Battle(int level, bool vip = false)
-    {
-        Game.FirstScene();
-        Player.Instance.updateTutorialData(100, 2);
-        Player.Instance.updateTutorialData(500, 1);
-        if (vip)
-        {
-            Player.Instance.BuyVip();
-            Player.Instance.updateTutorialData(400, 1);
-        }
-        SceneLoader.Instance.PrepareBattle(level, Difficulties.Normal, false);
-        Host.Frames(6);
-        while (ViewTrailerManager.ShowViewTrailer)
-        {
-            Game.Click("Skip");
-        }
-    }
-
     /// Clears the waves the air strike's way (the alien boss in two) until the boss is there.
     static BossBase BossOf(int level)
     {
-        Battle(level);
+        Game.Battle(level);
         for (int i = 0; i < 60 && BossBase.Instance == null; i++)
         {
             Host.Seconds(2);
@@ -117,7 +97,7 @@ public class BossTests
     [Fact]
     public void EveryBossIdLoadsABossThatHurtsThePlayerFromItsPlace()
     {
-        Battle(6);
+        Game.Battle(6);
         for (int id = 1; id <= 3; id++)
         {
             GameObject prefab = ResourceRecycler.Instance.ShowBoss(id);
@@ -136,7 +116,7 @@ public class BossTests
     [Fact]
     public void TheAlienBossJumpsBetweenItsPointsAndLosesSixtyPercentOncePerAirStrike()
     {
-        Battle(5);
+        Game.Battle(5);
         AlienBossAI alien = null;
         for (int i = 0; i < 40 && alien == null; i++)
         {
@@ -163,7 +143,7 @@ public class BossTests
     [Fact]
     public void TheVipsDogRunsToAnEnemyInRangeBitesForTheLevelsAttackComesBackAndStopsWhilePaused()
     {
-        Battle(2, vip: true);
+        Game.Battle(2, vip: true);
         PoliceDogAI dog = Object.FindObjectOfType<PoliceDogAI>();
         Vector3 home = RouteWayPoint.Instance.PoliceDogBeginPosition.position;
         Assert.Equal(home, dog.transform.position);

@@ -10,15 +10,7 @@ public class BuffTests
     /// the first wave is out.
     static void Battle(int level)
     {
-        Game.FirstScene();
-        Player.Instance.updateTutorialData(100, 2);
-        Player.Instance.updateTutorialData(500, 1);
-        SceneLoader.Instance.PrepareBattle(level, Difficulties.Normal);
-        Host.Frames(6);
-        while (ViewTrailerManager.ShowViewTrailer)
-        {
-            Game.Click("Skip");
-        }
+        Game.Battle(level);
         Host.Seconds(4);
     }
 

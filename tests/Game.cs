@@ -41,6 +41,32 @@ static class Game
         return UIMainMenuManager.Instance.GetView(ViewType.Main) as ViewMain;
     }
 
+    /// A player past the first tutorials (and, when asked, a VIP past the dog's), in the level's
+    /// battle, its start trailer skipped.
+    public static void Battle(int level, bool vip = false, bool autoAim = false)
+    {
+        FirstScene();
+        Player.Instance.updateTutorialData(100, 2);
+        Player.Instance.updateTutorialData(500, 1);
+        if (vip)
+        {
+            Player.Instance.BuyVip();
+            Player.Instance.updateTutorialData(400, 1);
+        }
+        SceneLoader.Instance.PrepareBattle(level, Difficulties.Normal, autoAim);
+        Host.Frames(6);
+        Assert.Equal(SceneLoader.Instance.CurrentCfgData.SceneName, Application.loadedLevelName);
+        SkipTrailer();
+    }
+
+    public static void SkipTrailer()
+    {
+        while (ViewTrailerManager.ShowViewTrailer)
+        {
+            Click("Skip");
+        }
+    }
+
     /// Clicks an active object by name or path; it must be there.
     public static void Click(string name)
     {

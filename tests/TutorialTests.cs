@@ -13,10 +13,7 @@ public class TutorialTests
         Game.Click("ContinueButton");
         Game.Click("WidgetGiftNewbie/Back");
         Host.Frames(10);
-        while (ViewTrailerManager.ShowViewTrailer)
-        {
-            Game.Click("Skip");
-        }
+        Game.SkipTrailer();
     }
 
     static void Swipe(float dx, float dy)

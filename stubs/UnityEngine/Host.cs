@@ -34,6 +34,8 @@ namespace UnityEngine
             Input.keyDown = null;
             // Each start draws the same numbers, so a run can be repeated.
             Random.InitState(0);
+            UnityEngine.Screen.width = 1280;
+            UnityEngine.Screen.height = 720;
             PayAnswer = false;
             Exited = false;
             Errors.Clear();
