@@ -78,11 +78,6 @@ public class AlienBossAI : GroundEnemyAIBase
     {
         IsJumping = false;
         Standing = 0f;
-        Vector3 player = Camera.main.transform.position;
-        player.y = transform.position.y;
-        transform.LookAt(player);
-        State = AIState.Ready;
-        StateTime = 0f;
-        PlayAnim("ready", EnemyData.AnimationSpeed_Ready);
+        ReadyFacingPlayer();
     }
 }

@@ -148,15 +148,23 @@ public class GroundEnemyAIBase : PauseAbleBase
     /// </summary>
     protected void OnRouteEnd()
     {
+        ReadyFacingPlayer();
+        if (PoliceDogController.IsExist())
+        {
+            PoliceDogController.Instance.checkEnemyIsAssailable(this);
+        }
+    }
+
+    /// <summary>
+    /// Turns to the player and readies its gun.
+    /// </summary>
+    protected void ReadyFacingPlayer()
+    {
         Vector3 player = Camera.main.transform.position;
         player.y = transform.position.y;
         transform.LookAt(player);
         State = AIState.Ready;
         StateTime = 0f;
         PlayAnim("ready", EnemyData.AnimationSpeed_Ready);
-        if (PoliceDogController.IsExist())
-        {
-            PoliceDogController.Instance.checkEnemyIsAssailable(this);
-        }
     }
 }

@@ -38,12 +38,6 @@ public abstract class UITweener : MonoBehaviour
     float factor;
     float direction = 1f;
 
-    public float tweenFactor
-    {
-        get { return factor; }
-        set { factor = Mathf.Clamp01(value); }
-    }
-
     /// <summary>
     /// The tween T on go (added if missing), restarted as a Once tween over duration seconds.
     /// </summary>

@@ -8,10 +8,8 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public float depth;
         public int cullingMask = -1;
-        public RenderTexture targetTexture;
 
         // The enabled camera tagged MainCamera on an active object.
         public static Camera main
