@@ -151,6 +151,29 @@ public class BattleTests
     }
 
     [Fact]
+    public void ACannonShotSplashesTheEnemyBesideItsTargetOnce()
+    {
+        Game.Battle(1);
+        Player.Instance.GetWeaponData(WeaponID.CA).UnlockWeapon();
+        Player.Instance.LastEquipedWeapon = WeaponID.CA;
+        WeaponController.Instance.DoChangeWeapon();
+        GroundEnemyAIBase first = Arrived();
+        GroundEnemyAIBase second = Enemies.GroundEnemySet.First(e => e != first);
+        // Within the cannon's radius (the square root of its range over 12) of the hit, not in the line of fire.
+        second.transform.position = first.transform.position + new Vector3(0.9f, 0f, 0f);
+        int kills = Player.Instance[AchieveType.KillEnemy].AchieveCount;
+        AimAt(first.AimCenter.position);
+        Host.Touch(1200, 100);
+        Host.Frames(1);
+        Host.Release();
+        Host.Frames(1);
+        Assert.Empty(Enemies.GroundEnemySet);
+        Assert.Equal(kills + 2, Player.Instance[AchieveType.KillEnemy].AchieveCount);
+        Assert.Equal("0", Game.Text("HeadHitCount"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void ShotAnimalsChangeStateAndExplodeKillingTheEnemiesInRange()
     {
         Game.Battle(1);
