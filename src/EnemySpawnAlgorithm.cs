@@ -20,15 +20,6 @@ using UnityEngine;
 public class EnemySpawnAlgorithm
 {
     /// <summary>
-    /// One ground enemy to come: its row and its place in the wave.
-    /// </summary>
-    protected class GroundSpawn
-    {
-        public CommonEnemyData Data;
-        public int Order;
-    }
-
-    /// <summary>
     /// One air enemy to come, at Time seconds after the start.
     /// </summary>
     protected class AirSpawn
@@ -39,7 +30,7 @@ public class EnemySpawnAlgorithm
         public int Index;
     }
 
-    protected List<List<GroundSpawn>> Waves = new List<List<GroundSpawn>>();
+    protected List<List<CommonEnemyData>> Waves = new List<List<CommonEnemyData>>();
     protected List<float> WaveIntervals = new List<float>();
     protected List<int> SpecialWaves = new List<int>();
     protected List<AirSpawn> AirSpawns = new List<AirSpawn>();
@@ -60,7 +51,7 @@ public class EnemySpawnAlgorithm
         CultureInfo inv = CultureInfo.InvariantCulture;
         foreach (string wave in Split(config.CommonEnemy, ';'))
         {
-            List<GroundSpawn> list = new List<GroundSpawn>();
+            List<CommonEnemyData> list = new List<CommonEnemyData>();
             foreach (string pair in Split(wave, '|'))
             {
                 string[] idCount = pair.Split(':');
@@ -68,7 +59,7 @@ public class EnemySpawnAlgorithm
                 CommonEnemyData data = DataBaseManager.Instance.CommonEnemyDataRecords.Find(item => item.ID == id);
                 for (int i = 0, count = int.Parse(idCount[1]); i < count; i++)
                 {
-                    list.Add(new GroundSpawn() { Data = data, Order = list.Count });
+                    list.Add(data);
                 }
             }
             _totalCommonEnemy += list.Count;
@@ -155,8 +146,8 @@ public class EnemySpawnAlgorithm
             return;
         }
         SpawnTimer = 0f;
-        List<GroundSpawn> list = Waves[CurrentWave];
-        data = list[CurrentOrder].Data;
+        List<CommonEnemyData> list = Waves[CurrentWave];
+        data = list[CurrentOrder];
         bool special = IsSpecialWave(wave);
         route = RouteWayPoint.Instance.GetWayInfo(CurrentOrder, wave, special);
         WaveRoutes.Add(route);

@@ -31,7 +31,6 @@ public class ResourceRecycler : MonoBehaviour
         }
     }
 
-    protected Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
     protected Dictionary<string, Stack<GameObject>> Pools = new Dictionary<string, Stack<GameObject>>();
     /// <summary>
     /// Everything handed out and not yet given back.
@@ -119,15 +118,12 @@ public class ResourceRecycler : MonoBehaviour
         InUse.Clear();
     }
 
+    /// <summary>
+    /// Resources keeps what it loaded, so asking again costs nothing.
+    /// </summary>
     protected GameObject LoadPrefab(string path)
     {
-        GameObject prefab;
-        if (!Prefabs.TryGetValue(path, out prefab) || prefab == null)
-        {
-            prefab = Resources.Load<GameObject>(path);
-            Prefabs[path] = prefab;
-        }
-        return prefab;
+        return Resources.Load<GameObject>(path);
     }
 
     protected ResourcePaire Create(string path, Vector3 pos, Quaternion rot, Vector3 scale, bool active, Transform parent)

@@ -65,8 +65,8 @@ namespace UnityEngine
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(MonoBehaviour target, string method, float at, float repeat)> invokes =
-            new List<(MonoBehaviour, string, float, float)>();
+        static readonly List<(MonoBehaviour target, string method, float at)> invokes =
+            new List<(MonoBehaviour, string, float)>();
         static readonly List<(Object target, float at)> destroys = new List<(Object, float)>();
         static int silent;
         internal static string pendingLevel;
@@ -309,9 +309,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float delay)
         {
-            invokes.Add((target, method, Time.time + delay, repeat));
+            invokes.Add((target, method, Time.time + delay));
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string method)
@@ -331,6 +331,19 @@ namespace UnityEngine
                 .Where(b => b.enabled && !b.destroyed && b.awoken).ToArray();
         }
 
+        /// Calls a per-frame message (Update, LateUpdate) on each started, running behaviour that has it.
+        static void Tick(string message)
+        {
+            foreach (Behaviour b in Running())
+            {
+                MethodInfo method = Messages.Find(b.GetType(), message, 0);
+                if (method != null && b.started && b.isActiveAndEnabled && !b.destroyed)
+                {
+                    Messages.Call(method, b, null);
+                }
+            }
+        }
+
         /// One frame of the player, in Unity's order.
         internal static void Frame()
         {
@@ -343,13 +356,7 @@ namespace UnityEngine
                     Messages.Send(b, "Start", null);
                 }
             }
-            foreach (Behaviour b in Running())
-            {
-                if (b.started && b.isActiveAndEnabled && !b.destroyed && Messages.Find(b.GetType(), "Update", 0) != null)
-                {
-                    Messages.Call(Messages.Find(b.GetType(), "Update", 0), b, null);
-                }
-            }
+            Tick("Update");
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!c.finished && c.owner && Ready(c))
@@ -360,23 +367,12 @@ namespace UnityEngine
             foreach (var i in invokes.Where(i => i.at <= Time.time + 1e-5f).ToArray())
             {
                 invokes.Remove(i);
-                if (!i.target)
+                if (i.target)
                 {
-                    continue;
-                }
-                if (i.repeat >= 0f)
-                {
-                    invokes.Add((i.target, i.method, i.at + Math.Max(i.repeat, FrameTime), i.repeat));
-                }
-                Messages.Call(Messages.Find(i.target.GetType(), i.method, 0), i.target, null);
-            }
-            foreach (Behaviour b in Running())
-            {
-                if (b.started && b.isActiveAndEnabled && !b.destroyed && Messages.Find(b.GetType(), "LateUpdate", 0) != null)
-                {
-                    Messages.Call(Messages.Find(b.GetType(), "LateUpdate", 0), b, null);
+                    Messages.Call(Messages.Find(i.target.GetType(), i.method, 0), i.target, null);
                 }
             }
+            Tick("LateUpdate");
             Render();
             foreach (var d in destroys.Where(d => d.at <= Time.time + 1e-5f).ToArray())
             {
