@@ -124,6 +124,25 @@ public class BattleTests
     }
 
     [Fact]
+    public void EveryRoutesEndInEachBattleSceneLiesInsideTheAimWindow()
+    {
+        // The first level of each battle scene.
+        foreach (int level in new[] { 1, 3, 5, 13, 25, 26 })
+        {
+            Game.Battle(level);
+            RouteWayPoint route = RouteWayPoint.Instance;
+            Vector3 eye = Camera.main.transform.position;
+            foreach (Transform root in new[] { route.EndPointRoot1, route.EndPointRoot2 }.Where(r => r != null))
+            {
+                foreach (Transform end in root)
+                {
+                    Assert.False(OperationController.Instance.IsOutOfSight(Quaternion.LookRotation(end.position - eye)), Application.loadedLevelName + " " + end.name);
+                }
+            }
+        }
+    }
+
+    [Fact]
     public void AHeadshotKillsPaysCountsAndMakesACombo()
     {
         Game.Battle(1);
