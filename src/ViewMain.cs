@@ -265,7 +265,7 @@ public class ViewMain : ViewBase
     protected void LevelUp(WeaponValueType type)
     {
         WeaponArchiveData data = CurrentWeapon;
-        if (!data.Unlocked || !Pay(data.GetCurrentLevelUpCost(type)))
+        if (!data.Unlocked || data.GetWeaponLevel(type) >= data.GetWeaponMaxLevel(type) || !Pay(data.GetCurrentLevelUpCost(type)))
         {
             return;
         }

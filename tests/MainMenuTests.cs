@@ -82,7 +82,8 @@ public class MainMenuTests
         Assert.Equal("0", Game.Text("DemageCost"));
         Assert.Equal(300, Player.Instance.Coin);
         Assert.Equal(6, Shown.DamageLevel);
-        Assert.Equal(3, Player.Instance[AchieveType.LevelupWeapon].AchieveCount);
+        // A level-up at the top buys nothing and does not count.
+        Assert.Equal(2, Player.Instance[AchieveType.LevelupWeapon].AchieveCount);
 
         Game.MainMenu(save);
         Assert.Equal(2, Shown.SpeedLevel);
