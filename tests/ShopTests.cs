@@ -132,8 +132,23 @@ public class ShopTests
         Player.Instance.Coin = 60000;
         Game.Click("WidgetGiftGodWeapon/Buy");
         Assert.True(Player.Instance.IsWeaponUnlock(WeaponID.FinalGod));
-        Assert.Equal(10000, Player.Instance.Coin);
+        Assert.Equal(53334, Player.Instance.Coin);
         Assert.False(ViewGift.ShowViewGift);
+
+        // Bought with money from 500 coins: the pack's coins pay the gift, and the coins stay.
+        Player.Instance.GetWeaponData(WeaponID.FinalGod).Unlocked = false;
+        Player.Instance.Coin = 500;
+        Player.Instance.LastEquipedWeapon = WeaponID.RB;
+        Player.Instance.checkNeedShowGiftAtMainMenu(true, false);
+        Host.LoadScene("MainMenu");
+        Host.Frames(2);
+        Host.PayAnswer = true;
+        Game.Click("WidgetGiftGodWeapon/Buy");
+        Game.Click("MsgMoney(Clone)/AnimationRoot/Ok");
+        Host.Frames(3);
+        Assert.True(Player.Instance.IsWeaponUnlock(WeaponID.FinalGod));
+        Assert.Equal(WeaponID.FinalGod, Player.Instance.LastEquipedWeapon);
+        Assert.Equal(500, Player.Instance.Coin);
         Assert.Empty(Host.Errors);
     }
 }
