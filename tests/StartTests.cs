@@ -18,13 +18,24 @@ public class StartTests
         Host.Frames(9);
         Assert.Equal(1f, first.ProgressSlider.value);
         Assert.Equal(UIConst.allBase.Length, ResourceRecycler.UiPrefabDictionary.Count);
-        foreach (string button in new[] { "QuitGameButton", "SettingButton", "GMButton", "ContinueButton" })
+        foreach (string button in new[] { "QuitGameButton", "MoreGameButton", "SettingButton", "GMButton", "ContinueButton" })
         {
             Assert.True(Game.Shows(button), button);
         }
-        // The phone's shell answers that it has no more games to show.
-        Assert.False(Game.Shows("MoreGameButton"));
         Assert.False(Game.Shows("loadingProgress"));
+        // More game asks the phone's shell to show its page.
+        var output = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            Game.Click("MoreGameButton");
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.Contains("[android] showMoreGame()", output.ToString());
         Assert.Empty(Host.Errors);
     }
 

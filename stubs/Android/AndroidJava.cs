@@ -41,7 +41,8 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args)
         {
             Call(methodName, args);
-            return default(T);
+            // The shell has a more-games page to show.
+            return methodName == "needShowMoreGameButton" ? (T)(object)true : default(T);
         }
 
         /// The shell answers on its own thread; Unity delivers UnitySendMessage at the next frame.
