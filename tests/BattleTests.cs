@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using AutoGenerator;
 using UnityEngine;
@@ -356,19 +354,12 @@ public class BattleTests
     [Fact]
     public void TheStartAndFinishOfALevelReachTheAndroidShell()
     {
-        var output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
+        string output = Game.Output(() =>
         {
             Game.Battle(1);
             EnemyBase.HurtPlayer(200);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("[android] sendStatisticsData(stgB(1,0,0), 35, False)", output.ToString());
-        Assert.Contains("[android] sendStatisticsData(stgE(1,0), 36, False)", output.ToString());
+        });
+        Assert.Contains("[android] sendStatisticsData(stgB(1,0,0), 35, False)", output);
+        Assert.Contains("[android] sendStatisticsData(stgE(1,0), 36, False)", output);
     }
 }

@@ -86,6 +86,23 @@ static class Game
         return false;
     }
 
+    /// What the game printed (Debug.Log, the Android stand-in) while the action ran.
+    public static string Output(Action action)
+    {
+        var output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     /// The text of an active label, by name or path end.
     public static string Text(string name)
     {

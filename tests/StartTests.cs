@@ -24,18 +24,7 @@ public class StartTests
         }
         Assert.False(Game.Shows("loadingProgress"));
         // More game asks the phone's shell to show its page.
-        var output = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(output);
-        try
-        {
-            Game.Click("MoreGameButton");
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        Assert.Contains("[android] showMoreGame()", output.ToString());
+        Assert.Contains("[android] showMoreGame()", Game.Output(() => Game.Click("MoreGameButton")));
         Assert.Empty(Host.Errors);
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -58,14 +59,14 @@ public class TutorialTests
         Assert.Equal(30, UIBattleManager.Instance.AoeWidgets[0].depth);
         Assert.True(Player.Instance.tutorialNodeIsFinish(500, 1));
         // The finger presses and lifts, and the rings show one, two, three in turn.
-        var seen = new System.Collections.Generic.HashSet<string>();
+        var seen = new HashSet<string>();
         for (int i = 0; i < 60; i++)
         {
             Host.Frames(1);
             seen.Add(GameObject.Find("TransformClickFinger").GetComponent<UISprite>().spriteName);
             seen.Add("rings " + Enumerable.Range(1, 3).Count(r => Game.Shows("GameObjectRing" + r)));
         }
-        Assert.Superset(new System.Collections.Generic.HashSet<string> { "Finger1", "Finger2", "rings 1", "rings 2", "rings 3" }, seen);
+        Assert.Superset(new HashSet<string> { "Finger1", "Finger2", "rings 1", "rings 2", "rings 3" }, seen);
         Host.Seconds(5);
         Assert.Equal("Tap here to call an air strike!", Game.Text("LabelTip"));
         Game.Click("tutorialButtonCollider");
