@@ -20,11 +20,12 @@ public class MsgBuyAoe : MsgBoxBase
 
     public override void OnClose()
     {
-        if (OnCloseCallback != null)
-            OnCloseCallback();
-
-        // Cleared after the call so a later Close without a new Show does not fire it again.
+        // Cleared before the call so a later Close without a new Show does not fire it again, and a
+        // callback that shows this box again keeps its new callback.
+        OnBtnClickedCallback callback = OnCloseCallback;
         OnCloseCallback = null;
+        if (callback != null)
+            callback();
     }
 
     public void On1Clicked()

@@ -27,6 +27,7 @@ public class ViewChallengSuccess : ViewBase
           }
           HpPercent.text = percent.ToString("P0");
           TimePassed = 0f;
+          currentStar = 0;
           // Despite its name, this holds the coin reward. One star pays 30% of DropCoin, rounded
           // down, for example 100 gives 30. Two stars pay 60%, three stars pay all of it, and any
           // other star count pays 0.
@@ -104,8 +105,8 @@ public class ViewChallengSuccess : ViewBase
      public void Update()
      {
           TimePassed += Time.deltaTime;
-          // One more star appears every 0.4 s, up to the battle's star count. currentStar is never
-          // reset, so stars already counted are not shown again.
+          // One more star appears every 0.4 s, up to the battle's star count. Show resets
+          // currentStar, so stars already counted are not shown again until then.
           if (TimePassed > 0.4f)
           {
                TimePassed = 0;

@@ -106,8 +106,8 @@ public class ViewLevelSelect : ViewBase
      private void RefreshDatas()
      {
           CurrentDspIdx = 0;
-          // Integer division drops a partial last page, for example 10 levels give 3 pages.
-          MaxPage = Player.GetMaxLevelCountByChapter()/3;
+          // A partial last page counts as a page, for example 10 levels give 4 pages.
+          MaxPage = (Player.GetMaxLevelCountByChapter() + 2)/3;
           LevelTitle.text = GetTitle(CurrentPage*3 + 1);
           // Only widget 0 is filled on open. Page turns then alternate between the two widgets
           // through CurrentDspIdx.
@@ -228,7 +228,7 @@ public class ViewLevelSelect : ViewBase
 
      protected void RefreshBtns()
      {
-          // The right button is hidden on the last whole page, CurrentPage = MaxPage - 1.
+          // The right button is hidden on the last page, CurrentPage = MaxPage - 1.
           if (CurrentPage >= MaxPage -1 )
           {
                BtnRight.gameObject.SetActive(false);

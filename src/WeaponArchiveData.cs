@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using AutoGenerator;
 using UnityEngine;
 
@@ -172,9 +173,8 @@ public class WeaponArchiveData : SerializeAble
                 continue;
             }
             string[] value = tmpStr.Split(',');
-            // int.Parse and float.Parse use the current culture, so the decimal separator in the
-            // cell must match it.
-            retList.Add(new WeaponValueData() {Price = int.Parse(value[0]), Value = float.Parse(value[1])});
+            // The cells use a dot for decimals whatever the device's culture.
+            retList.Add(new WeaponValueData() {Price = int.Parse(value[0], CultureInfo.InvariantCulture), Value = float.Parse(value[1], CultureInfo.InvariantCulture)});
         }
         return retList;
     }

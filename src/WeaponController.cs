@@ -148,11 +148,11 @@ public class WeaponController : MonoBehaviour
 			UIBattleManager.Instance.SetFrontAimColor(Color.green);
 		}
 
-        // While the boss cannot be hit, only the fire animation plays: no cooldown is consumed and
-        // no damage is dealt.
+        // While the boss cannot be hit, only the fire animation plays, and only while fire is held:
+        // no cooldown is consumed and no damage is dealt.
         if (BossBase.Instance && BossBase.Instance.CantHit)
         {
-            if (CurrWeaponCache != null)
+            if (CurrWeaponCache != null && isTrigger)
             {
                 CurrWeaponCache.DoFire();
             }

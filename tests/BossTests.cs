@@ -58,6 +58,9 @@ public class BossTests
         Host.Seconds(4.5f);
         Assert.False(BossData.Instance.CantTouch);
         Assert.InRange(boss.transform.position.z, 30f, 79f);
+        // While it comes in unhittable, nothing is fired without a finger on fire.
+        Assert.True(boss.CantHit);
+        Assert.False(WeaponController.Instance.CurrWeaponCache.FireAnim.IsPlaying("fire"));
         ShootAt(boss.transform.position);
         Assert.Equal(1f, Bar(1).fillAmount);
         Host.Seconds(7);

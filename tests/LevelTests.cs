@@ -114,6 +114,22 @@ public class LevelTests
         Slide("BtnLeft");
         Assert.Equal(SceneLoader.GetSceneCfgData(31).Name, view.LevelTitle.text);
         Assert.True(Game.Shows("BtnRight"));
+
+        // With 35 levels the last page holds two: its dot shows and the right button reaches it.
+        var rows = DatabaseExporter.DataBaseManager.Instance.SceneCfgDataRecords;
+        var last = rows[rows.Count - 1];
+        rows.Remove(last);
+        try
+        {
+            view.Show(false, 31);
+            Slide("BtnRight");
+            Assert.Equal("SpriteYellowDot", Dot(12));
+            Assert.False(Game.Shows("BtnRight"));
+        }
+        finally
+        {
+            rows.Add(last);
+        }
         Assert.Empty(Host.Errors);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,18 @@ public class RuleTests
         Assert.Equal(50, levels[1].Price);
         Assert.Equal(12.5f, levels[1].Value);
         Assert.ThrowsAny<Exception>(() => WeaponArchiveData.ParseValue("(5)"));
+
+        // A device whose culture writes decimals with a comma reads the cells the same.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(12.5f, WeaponArchiveData.ParseValue("(50,12.5)")[0].Value);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
