@@ -106,7 +106,7 @@ public class ViewWeaponDisplay : ViewBase
 
             // While a finger is down, the holder eases toward ideaAngle at SmoothSpeed on each
             // frame.
-            if (Mathf.Abs(RotateTrans.eulerAngles.x - ideaAngle) > 0.001f )
+            if (Mathf.Abs(RotateTrans.eulerAngles.y - ideaAngle) > 0.001f )
             {                
                 Vector3 p = RotateTrans.eulerAngles;                
 
@@ -145,6 +145,17 @@ public class ViewWeaponDisplay : ViewBase
         // exchange left active.
         CurrentIdx = 0;
 
+        // A slide still running when the view opens again is stopped, so it does not move the new
+        // model away or free it when it ends.
+        foreach (Transform holder in CachedTransfrom)
+        {
+            TweenPosition slide = holder.GetComponent<TweenPosition>();
+            if (slide != null)
+            {
+                slide.enabled = false;
+            }
+        }
+
         RotateTrans.localRotation = Quaternion.identity;
         RotateTrans.localPosition = Vector3.zero;
         ideaAngle = 0.0f;
@@ -167,7 +178,12 @@ public class ViewWeaponDisplay : ViewBase
         if (weapon.Type == AutoGenerator.WeaponType.GodLaser)
         {
             // The render is added only when it is missing, so repeated calls reuse one component.
-            GodWeaponRender render = WeaponModel.GameObj.GetComponent<GodWeaponRender>() ?? WeaponModel.GameObj.AddComponent<GodWeaponRender>();
+            // The engine's == sees a missing component's placeholder as null, where ?? would not.
+            GodWeaponRender render = WeaponModel.GameObj.GetComponent<GodWeaponRender>();
+            if (render == null)
+            {
+                render = WeaponModel.GameObj.AddComponent<GodWeaponRender>();
+            }
 
             if (weapon.Unlocked)
             {                
@@ -185,7 +201,11 @@ public class ViewWeaponDisplay : ViewBase
         // This assumes WeaponModel exists, meaning Show has already run.
         if (cachedData.Type == AutoGenerator.WeaponType.GodLaser)
         {
-            GodWeaponRender render = WeaponModel.GameObj.GetComponent<GodWeaponRender>() ?? WeaponModel.GameObj.AddComponent<GodWeaponRender>();
+            GodWeaponRender render = WeaponModel.GameObj.GetComponent<GodWeaponRender>();
+            if (render == null)
+            {
+                render = WeaponModel.GameObj.AddComponent<GodWeaponRender>();
+            }
 
             if(cachedData.Unlocked)
             {
@@ -224,7 +244,11 @@ public class ViewWeaponDisplay : ViewBase
 
         if(cachedData.Type == AutoGenerator.WeaponType.GodLaser)
         {
-            GodWeaponRender render = WeaponModelAvatar.GameObj.GetComponent<GodWeaponRender>() ?? WeaponModelAvatar.GameObj.AddComponent<GodWeaponRender>();
+            GodWeaponRender render = WeaponModelAvatar.GameObj.GetComponent<GodWeaponRender>();
+            if (render == null)
+            {
+                render = WeaponModelAvatar.GameObj.AddComponent<GodWeaponRender>();
+            }
 
             if (cachedData.Unlocked)
             {                

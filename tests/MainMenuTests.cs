@@ -37,6 +37,13 @@ public class MainMenuTests
         Assert.NotEqual(before, display.RotateTrans.eulerAngles.y);
         Game.Click("Left");
         Assert.Equal("[0000FF]Ray Gun[-]", Game.Text("WeaponName"));
+
+        // Another screen opened and closed while the weapon slides in leaves it shown in the middle.
+        Game.Click("TreasureBox");
+        Game.Click("ViewBuyTreasureBox/Close");
+        Host.Frames(20);
+        Assert.Equal(Vector3.zero, display.RotateTrans.localPosition);
+        Assert.Equal("Weapon_LA", display.RotateTrans.GetChild(0).name);
         Assert.Empty(Host.Errors);
     }
 
