@@ -198,7 +198,7 @@ public class PoliceDogAI : MonoBehaviour
         else
         {
             Vector3 dir = target.transform.position - myTransform.position;
-            Vector3 transformOffset = dir * moveSpeed * GameTimer.Instance.DeltaTime;
+            Vector3 transformOffset = dir.normalized * moveSpeed * GameTimer.Instance.DeltaTime;
             transformOffset.y = 0;
             myTransform.position += transformOffset;
         }
@@ -216,7 +216,7 @@ public class PoliceDogAI : MonoBehaviour
         else
         {
             Vector3 dir = beginTransform.position - myTransform.position;
-            Vector3 transformOffset = dir * moveSpeed * GameTimer.Instance.DeltaTime;
+            Vector3 transformOffset = dir.normalized * moveSpeed * GameTimer.Instance.DeltaTime;
             transformOffset.y = 0;
             myTransform.position += transformOffset;
         }

@@ -199,10 +199,10 @@ public class RouteWayPoint : MonoBehaviour
             vecList.Clear();
             vecList.AddRange(path.nodes);
 
-            // Each path needs at least three nodes. Extra end points are added because the spline
+            // Each path needs at least two nodes. Extra end points are added because the spline
             // does not pass through its first and last points. For nodes at x = 0, 1, 2 the added
-            // points are at x = 0 and x = 3.
-            vecList.Insert(0, vecList[1] + (vecList[1] - vecList[2]));
+            // points are at x = -1 and x = 3.
+            vecList.Insert(0, vecList[0] + (vecList[0] - vecList[1]));
 
 
             vecList.Add(vecList[vecList.Count - 1] + (vecList[vecList.Count - 1] - vecList[vecList.Count - 2]));

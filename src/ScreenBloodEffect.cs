@@ -86,11 +86,10 @@ public class ScreenBloodEffect : MonoBehaviour
                 {
                     for (int j = 0; j < 3; j++)
                     {
-                        // Breaking at the centre cell also skips the cell above it, so for i == 1
-                        // only j == 0 is added, giving 7 rectangles.
+                        // Only the centre cell is skipped, giving 8 rectangles around it.
                         if (i == 1 && j == 1)
                         {
-                            break;
+                            continue;
                         }
                         Vector4 rect = new Vector4();
                         rect.x = leftBottomX + i * cellWidth;

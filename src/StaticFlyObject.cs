@@ -48,9 +48,8 @@ public class StaticFlyObject : MonoBehaviour
 
     public bool FlyToEnd()
     {
-        // Arrival means squared distance under 5, so within about 2.24 units. A step larger than
-        // that window, such as speed 30 with a large delta time, can jump past the end and keep
-        // flying.
-        return Vector3.SqrMagnitude(this.transform.position - EndPos) < 5;
+        // Arrival means squared distance under 5, so within about 2.24 units, or the end already
+        // passed, as a step larger than that window (speed 30 with a large delta time) can do.
+        return Vector3.SqrMagnitude(this.transform.position - EndPos) < 5 || Vector3.Dot(EndPos - this.transform.position, CachedDir) < 0;
     }
 }

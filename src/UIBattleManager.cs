@@ -409,6 +409,7 @@ public class UIBattleManager : UIManagerBase
             BossHpBar2.gameObject.SetActive(true);
             BossHpBar2.fillAmount = 1;
             BossHpBar3.gameObject.SetActive(true);
+            BossHpBar3.fillAmount = 1;
         }
         else if (idx == 2)
         {

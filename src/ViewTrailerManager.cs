@@ -175,8 +175,8 @@ public class ViewTrailerManager : MonoBehaviour
 	{
 		stopTipAnimation();
 		dialogIndex++;
-		// dialogIndex counts from 1, so passing Count ends the trailer. The panel hides and the
-		// game resumes before the callback runs, and the flag is cleared after it.
+		// dialogIndex counts from 1, so passing Count ends the trailer. The panel hides, the
+		// game resumes and the flag is cleared before the callback runs, which may show another.
 		if (dialogIndex > trailerFormatData.dataList.Count)
 		{
 			gameObject.SetActive(false);
@@ -184,11 +184,11 @@ public class ViewTrailerManager : MonoBehaviour
 			{
 				GameTimer.Instance.OnResume();
 			}
+			showViewTrailer = false;
 			if (trailerFinishBackcall != null)
 			{
 				trailerFinishBackcall();
 			}
-			showViewTrailer = false;
 		}
 		else
 		{
