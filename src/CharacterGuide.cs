@@ -219,21 +219,21 @@ public class CharacterGuide : MonoBehaviour
 
 	private float MinDownAngle
 	{
-		get { return OperationController.Instance.getOriginEuler().x + 10 + targetCamera.fieldOfView; }
+		get { return OperationController.Instance.getOriginEuler().x + StaticData.DownPitchAngle + targetCamera.fieldOfView; }
 	}
 	
 	private float MaxUpAngle
 	{
-		get { return OperationController.Instance.getOriginEuler().x - 30 - targetCamera.fieldOfView; }
+		get { return OperationController.Instance.getOriginEuler().x - StaticData.UpPitchAngle - targetCamera.fieldOfView; }
 	}
 	
 	private float MaxYawAngle
 	{
-		get { return OperationController.Instance.getOriginEuler().y + 20 + targetCamera.fieldOfView; }
+		get { return OperationController.Instance.getOriginEuler().y + StaticData.RightYawAngle + targetCamera.fieldOfView; }
 	}
 
 	private float MinYawAngle
 	{
-		get { return OperationController.Instance.getOriginEuler().y - 20 - targetCamera.fieldOfView; }
+		get { return OperationController.Instance.getOriginEuler().y - StaticData.LeftYawAngle - targetCamera.fieldOfView; }
 	}
 }

@@ -487,7 +487,7 @@ public class EnemyController : MonoBehaviour
             }
             else
             {
-                enemy.OnDemage(1000000, false, false);
+                enemy.OnDemage(StaticData.EXPLOSION_FIXED_DAMAGE, false, false);
             }
 
         }
@@ -542,7 +542,7 @@ public class EnemyController : MonoBehaviour
     public void AddComboCount()
     {
         // A gap of more than 5 seconds since the last kill restarts the combo at 1.
-        if(ComboTimer > 5f)
+        if(ComboTimer > StaticData.ComboMaxTimeSpan)
         {
             ComboCount = 1;
         }
@@ -555,7 +555,7 @@ public class EnemyController : MonoBehaviour
         {
             ComboValue combo = null;
             // Kills within 0.1 seconds update the last effect instead of creating a new one.
-            if (ComboTimer < 0.1f)
+            if (ComboTimer < StaticData.ComboMinDisplayTime)
             {
                 combo = ComboValue.GetLastEffect();
             }

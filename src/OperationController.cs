@@ -5,7 +5,7 @@ public class OperationController : MonoBehaviour {
     protected static OperationController _inst = null;
     private const float DESKTOP_SCREEN_STANDARD_DPI = 96.0f;
     private const float INCHES_TO_CENTIMETERS      = 2.54f;
-    private const float CENTIMETERS_TO_INCHES      = 1f/ 2.54f;
+    private const float CENTIMETERS_TO_INCHES      = 1f/ INCHES_TO_CENTIMETERS;
 	protected bool IsShooting = false;
     private static float _screenDPI;
     public enum DistanceUnit {
@@ -323,25 +323,25 @@ public class OperationController : MonoBehaviour {
 		private float MinDownAngle {
 		     get {
 		         
-		         return originEuler.x + 10;
+		         return originEuler.x + StaticData.DownPitchAngle;
 		     }
 		 }
 		 
 		 private float MaxUpAngle {
 		     get {
-		         return originEuler.x - 30;
+		         return originEuler.x - StaticData.UpPitchAngle;
 		     }
 		 }
 		 
 		 private float MaxYawAngle {
 		     get {
-		         return originEuler.y + 20;
+		         return originEuler.y + StaticData.RightYawAngle;
 		     }
 		 }
 		 
 		 private float MinYawAngle {
 		     get {
-		          return originEuler.y - 20;
+		          return originEuler.y - StaticData.LeftYawAngle;
 		     }
 		 }
 		private Vector3 originEuler;

@@ -136,9 +136,9 @@ public class ViewBuyTreasureBox : ViewBase
         }
         else
         {
-            if (Player.Instance.Coin >= 36)
+            if (Player.Instance.Coin >= StaticData.BuySingleBox)
             {
-                Player.Instance.Coin -= 36;
+                Player.Instance.Coin -= StaticData.BuySingleBox;
                 DoLottery(1);
                 Player.Instance.SaveArchive();
             }
@@ -193,11 +193,11 @@ public class ViewBuyTreasureBox : ViewBase
 
     public void DoBuy5Box()
     {
-        if (Player.Instance.Coin >= 150)
+        if (Player.Instance.Coin >= StaticData.BuyFiveBox)
         {
             // Five chests cost 150 coins together, compared with 5 × 36 = 180 when bought one at a
             // time.
-            Player.Instance.Coin -= 150;
+            Player.Instance.Coin -= StaticData.BuyFiveBox;
             DoLottery(5);
             Player.Instance.SaveArchive();
         }

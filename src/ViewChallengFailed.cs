@@ -64,13 +64,13 @@ public class ViewChallengFailed : ViewBase
      {
           // The countdown runs whenever the timer is below 10, and the timer is also below 10
           // while it is -1. Once it reaches 10, the view closes and returns to the main menu.
-          if (TimeStamp < 10f)
+          if (TimeStamp < StaticData.ReviveTime)
           {
                if (!PauseCount)
                {
                     TimeStamp += Time.deltaTime;
                }
-               float left = 10f - TimeStamp;
+               float left = StaticData.ReviveTime - TimeStamp;
                if (left > 0f)
                {
                     // A tick sound plays each time the whole number of seconds shown changes, for

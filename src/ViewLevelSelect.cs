@@ -314,9 +314,9 @@ public class ViewLevelSelect : ViewBase
                }
                else
                {
-                    if (Player.Instance.Coin >= 239)
+                    if (Player.Instance.Coin >= StaticData.AutoAimCost)
                     {
-                         Player.Instance.Coin -= 239;
+                         Player.Instance.Coin -= StaticData.AutoAimCost;
                          Player.Instance.SaveArchive();
                     }
                     else
@@ -351,7 +351,7 @@ public class ViewLevelSelect : ViewBase
           if (Player.Instance.AutoAim <= 0)
           {
                // 如果没有道具
-               if (Player.Instance.Coin < 239)
+               if (Player.Instance.Coin < StaticData.AutoAimCost)
                {
                     MessageBoxManager.ShortOfCoin(null, null, true);
                     return;
