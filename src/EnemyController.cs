@@ -98,7 +98,7 @@ public class EnemyController : MonoBehaviour
 
                 if (EnemyCfgData != null)
                 {
-                    GroundEnemyAIBase inst = RouteWayPoint.Instance.GenerateEnemyGround(EnemyCfgData, RouteWayInfo, enemyType) as GroundEnemyAIBase;
+                    GroundEnemyAIBase inst = RouteWayPoint.Instance.GenerateEnemyGround(EnemyCfgData, RouteWayInfo, enemyType);
                     RefreshLevelProcess();
                     // A newly spawned enemy is paused here because PauseGame only reaches enemies
                     // that already exist.

@@ -91,7 +91,7 @@ public class OperationController : MonoBehaviour {
             {
                 AimControl.enabled = false;
             }
-			if (IsInShootRange((Vector2)Input.mousePosition))
+			if (IsInShootRange(Input.mousePosition))
 			{
 				hitTrigger = true;
 			}

@@ -86,13 +86,13 @@ public class TutorialTipAnimation : MonoBehaviour
             {
                 // The label shifts by the full extra width but the background by half, keeping the
                 // background centred on the grown label.
-                tipPos += new Vector3((float)(textLengthMore * 20), 0f, 0f);
-                tipBgPos +=  new Vector3((float)(textLengthMore * 10), 0f, 0f);
+                tipPos += new Vector3(textLengthMore * 20, 0f, 0f);
+                tipBgPos +=  new Vector3(textLengthMore * 10, 0f, 0f);
             }
             else 
             {
-                tipPos -= new Vector3((float)(textLengthMore * 20), 0f, 0f);
-                tipBgPos -= new Vector3((float)(textLengthMore * 10), 0f, 0f);
+                tipPos -= new Vector3(textLengthMore * 20, 0f, 0f);
+                tipBgPos -= new Vector3(textLengthMore * 10, 0f, 0f);
             }
         }
         TipBgWidget.SetDimensions(tipBgWidth, 100);

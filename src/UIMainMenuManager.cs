@@ -109,7 +109,7 @@ public class UIMainMenuManager : UIManagerBase
 
     public bool IsAnimationUnFinished()
     {
-        ViewBase chapter = GetView(ViewType.ChapterSelect) as ViewBase;
+        ViewBase chapter = GetView(ViewType.ChapterSelect);
         if (chapter && !chapter.IsAnimationFinished())
         {
             return true;

@@ -123,10 +123,10 @@ public class ViewTreasureBoxBattle : ViewBase
         switch (type)
         {
             case TreasureBoxAlgorithm.TreasureType.Aoe:
-                Player.Instance.Aoe = (EncryptData<int>)((int)Player.Instance.Aoe + count);
+                Player.Instance.Aoe = Player.Instance.Aoe + count;
                 break;
             case TreasureBoxAlgorithm.TreasureType.AutoAim:
-                Player.Instance.AutoAim = (EncryptData<int>)((int)Player.Instance.AutoAim + count);
+                Player.Instance.AutoAim = Player.Instance.AutoAim + count;
                 break;
             case TreasureBoxAlgorithm.TreasureType.Coin:
                 Player.Instance.Coin += count;

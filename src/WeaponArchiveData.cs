@@ -443,7 +443,7 @@ public class WeaponArchiveData : SerializeAble
     public int GetUnlockPrice()
     {
         // The unlock price is the Coin column of this weapon's own row.
-        return (int)PrototypeData.Coin;
+        return PrototypeData.Coin;
     }
     /// <summary>
     /// 武器进阶价格
@@ -453,6 +453,6 @@ public class WeaponArchiveData : SerializeAble
     {
         var weaponlist = DatabaseExporter.DataBaseManager.Instance.WeaponDataRecords;
         var nextdata = weaponlist.Find(tmp => tmp.Type == this.Type && (int)tmp.Quality == (int)this.Quality + 1);
-        return (int)nextdata.Coin;
+        return nextdata.Coin;
     }
 }

@@ -65,7 +65,7 @@ namespace AutoGenerator
 			source.Read(out tmp_HP);
 			// The value is read as a raw float first because the stored form is a plain float, not
 			// the wrapped type.
-			HP = (EncryptData<float>)tmp_HP;
+			HP = tmp_HP;
 			source.Read(out MoveSpeed);
 			source.Read(out AnimationSpeed);
 			source.Read(out Model);

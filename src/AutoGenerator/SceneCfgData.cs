@@ -76,7 +76,7 @@ namespace AutoGenerator
 			source.Read(out DynamicObj);
 			float tmp_PlayerHp;
 			source.Read(out tmp_PlayerHp);
-			PlayerHp = (EncryptData<float>)tmp_PlayerHp;
+			PlayerHp = tmp_PlayerHp;
 			source.Read(out Description);
 			source.Read(out DropCoin);
 			source.Read(out SpecialEnemy);

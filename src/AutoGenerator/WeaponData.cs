@@ -68,7 +68,7 @@ namespace AutoGenerator
 			source.Read(out Name);
 			int tmp_Coin;
 			source.Read(out tmp_Coin);
-			Coin = (EncryptData<int>)tmp_Coin;
+			Coin = tmp_Coin;
 			source.Read(out Dph);
 			source.Read(out Range);
 			source.Read(out Speed);

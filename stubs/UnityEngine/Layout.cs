@@ -227,7 +227,7 @@ namespace UnityEngine
 
         static object As(GameObject go, Type type)
         {
-            return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
+            return type == typeof(GameObject) ? go : go.GetComponent(type);
         }
 
         static object Collection(Type type, Type element, List<object> items)

@@ -169,7 +169,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component from)
                 {
-                    CopyFields(from, (Component)pair.Value, map);
+                    CopyFields(from, pair.Value, map);
                 }
             }
             if (parent != null)
