@@ -177,9 +177,7 @@ public class CharacterGuide : MonoBehaviour
 
 	protected bool IsTargetOutOfSight(Transform target, Transform cameraTransform)
 	{
-		var p = target.position - cameraTransform.position;
-		var r = Quaternion.LookRotation(p);
-		return IsOutOfSight(r);
+		return IsOutOfSight(Quaternion.LookRotation(target.position - cameraTransform.position));
 	}
 
 	/// <summary>

@@ -118,8 +118,7 @@ public class LocalApi : MonoBehaviour {
 
     public bool needShowMoreGameButton()
     {
-       bool r = invokeAndroidMethod<bool>("needShowMoreGameButton");
-       return r;
+       return invokeAndroidMethod<bool>("needShowMoreGameButton");
     }
 
     public void showMoreGame()

@@ -130,8 +130,7 @@ public class NewbieTutorialManager
                 {
                     UIBattleManager.Instance.showAoeButton();
                 }
-                Vector3 tempVector3 = _CurrentCheckTarget.getColliderPosition();
-                ViewTutorialManager.Instance.showNodeTutorial(CurrentData.AnimationType, tempVector3, CurrentData.LabelText, CurrentData.TipText, CurrentData.DefinePosition, CurrentData.MMPosition, _CurrentCheckTarget);
+                ViewTutorialManager.Instance.showNodeTutorial(CurrentData.AnimationType, _CurrentCheckTarget.getColliderPosition(), CurrentData.LabelText, CurrentData.TipText, CurrentData.DefinePosition, CurrentData.MMPosition, _CurrentCheckTarget);
                 break;
             case AutoGenerator.NodeAnimationType.PoliceDogAnim:
                 ViewTutorialManager.Instance.showNodeTutorial(CurrentData.AnimationType, Vector3.zero, string.Empty, string.Empty, string.Empty, TipMMPosition.LeftCenter, null);

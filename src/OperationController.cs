@@ -163,13 +163,12 @@ public class OperationController : MonoBehaviour {
                 // Screen y grows upward while positive pitch tilts down, so the y delta is
                 // inverted.
                 target.y = -target.y;
-                Vector2 SmoothedMouseRot = target;
                 Vector3 rot           = RotateTrans.localEulerAngles;
                 // Angles are made signed before clamping so they compare with the signed
                 // originEuler. Pitch stays between 30 degrees above and 10 below the start, and
                 // yaw within 20 degrees either side.
-                rot.x                 = Mathf.Clamp(NormalizePitch(rot.x + SmoothedMouseRot.y), MaxUpAngle, MinDownAngle);
-                rot.y                 = Mathf.Clamp(NormalizePitch(rot.y + SmoothedMouseRot.x), MinYawAngle, MaxYawAngle);
+                rot.x                 = Mathf.Clamp(NormalizePitch(rot.x + target.y), MaxUpAngle, MinDownAngle);
+                rot.y                 = Mathf.Clamp(NormalizePitch(rot.y + target.x), MinYawAngle, MaxYawAngle);
                 rot.z                 = 0;
                 RotateTrans.localEulerAngles = rot;
             }

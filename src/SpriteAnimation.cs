@@ -202,8 +202,7 @@ public class SpriteInfo
 		for (int i = 0; i < clipList.Count; i++)
 		{
 			AnimClip tempClip = clipList[i];
-			AnimType type = tempClip.type;
-			switch (type)
+			switch (tempClip.type)
 			{
 				case AnimType.Position:
 					// The start value is set before Begin so the first frame shows it.

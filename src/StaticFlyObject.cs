@@ -38,8 +38,7 @@ public class StaticFlyObject : MonoBehaviour
 
     public void Update()
     {
-        Vector3 TargetPosition = CachedDir * Speed * GameTimer.Instance.DeltaTime;
-        this.transform.Translate(TargetPosition, Space.World);
+        this.transform.Translate(CachedDir * Speed * GameTimer.Instance.DeltaTime, Space.World);
         if (FlyToEnd())
         {
             DestroyModel();

@@ -131,8 +131,6 @@ public class UIMainMenuManager : UIManagerBase
     /// </summary>
     public void createOtherUIObj()
     {
-        long startTemp = DateTime.Now.Ticks;
-
         createMainBaseHandler(UIConst.allBase);
         collider.SetActive(false);
     }

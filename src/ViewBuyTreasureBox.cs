@@ -309,11 +309,9 @@ public class ViewBuyTreasureBox : ViewBase
         ModelList.Add(pair);
 
         // 补充动画
-        var animDealy = pair.GameObj.GetComponent<TreasureWidget>();
-
         // Each widget appears 0.3 s after the one before it, following a 1.5 s lead-in that covers
         // the 0.8 s shake. For example, widget 4 starts at 2.7 s.
-        animDealy.AnimDelay.SetDelay(1.5f + idx*0.3f, true);
+        widget.AnimDelay.SetDelay(1.5f + idx*0.3f, true);
         // 掉出来动画。。
         var tweener = UITweener.Begin<TweenPosition>(widget.gameObject, 0.5f);
         tweener.value = new Vector3(0, 178f);

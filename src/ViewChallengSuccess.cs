@@ -120,8 +120,7 @@ public class ViewChallengSuccess : ViewBase
           {
                Stars[currentStar++].gameObject.SetActive(true);
                AudioManager.Instance.PlayClip("star_01", AudioManager.AudioType.sfx, false, 1.0f);
-               var ap = GetComponent<AnimationDelay>();
-               ap.SetDelay(0.2f, false);
+               GetComponent<AnimationDelay>().SetDelay(0.2f, false);
           }
      }
 }

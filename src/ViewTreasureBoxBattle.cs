@@ -152,10 +152,9 @@ public class ViewTreasureBoxBattle : ViewBase
         widget.FillData(treasureType, treasureCount);
         ModelList.Add(model);
 
-        TreasureWidget wg = model.GameObj.GetComponent<TreasureWidget>();
         // Widget i appears at 1.5 s plus 0.3 s per index, for example 1.5, 1.8, 2.1 s, after the
         // 0.8 s shake has ended.
-        wg.AnimDelay.SetDelay(1.50f + idx * 0.3f, false);
+        widget.AnimDelay.SetDelay(1.50f + idx * 0.3f, false);
 
         var go = UITweener.Begin<TweenPosition>(widget.gameObject, 0.5f);
         // Setting value before from puts the widget at the start point at once, so it doesn't show

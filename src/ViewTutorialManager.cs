@@ -65,10 +65,9 @@ public class ViewTutorialManager : MonoBehaviour {
                 {
                     tutorialTarget.startTutorial();
                 }
-                Vector3 temp = GameObjectClickTutorial.transform.position;
                 // Keeps the finger's own Z so it stays in front of the collider depth it was
                 // placed at.
-                GameObjectClickTutorial.transform.position = new Vector3(position.x, position.y, temp.z);
+                GameObjectClickTutorial.transform.position = new Vector3(position.x, position.y, GameObjectClickTutorial.transform.position.z);
                 if (!string.IsNullOrEmpty(labelText))
                 {
                     LabelText.gameObject.SetActive(true);
@@ -100,8 +99,7 @@ public class ViewTutorialManager : MonoBehaviour {
                     {
                         //更改tip位置
                         string[] strSpiltArr = definePosition.Split(',');
-                        Vector3 tempPosition = ScritpTutorialTipAnimation.transform.localPosition;
-                        ScritpTutorialTipAnimation.transform.localPosition = new Vector3(float.Parse(strSpiltArr[0]), float.Parse(strSpiltArr[1]), tempPosition.z);
+                        ScritpTutorialTipAnimation.transform.localPosition = new Vector3(float.Parse(strSpiltArr[0]), float.Parse(strSpiltArr[1]), ScritpTutorialTipAnimation.transform.localPosition.z);
                     }
                 }
                 else if (tutorialTarget != null)

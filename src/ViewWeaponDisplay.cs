@@ -108,9 +108,7 @@ public class ViewWeaponDisplay : ViewBase
             // frame.
             if (Mathf.Abs(RotateTrans.eulerAngles.y - ideaAngle) > 0.001f )
             {                
-                Vector3 p = RotateTrans.eulerAngles;                
-
-                RotateTrans.eulerAngles = new Vector3(0, Mathf.LerpAngle(p.y, ideaAngle, Time.deltaTime * SmoothSpeed), 0);
+                RotateTrans.eulerAngles = new Vector3(0, Mathf.LerpAngle(RotateTrans.eulerAngles.y, ideaAngle, Time.deltaTime * SmoothSpeed), 0);
             }
         }
         else
