@@ -23,10 +23,10 @@ public class Tornado : WaitTimeBase {
         {
             path[i - 1] = TornadoPath.transform.Find(i.ToString()).position;
         }
-        OK = false;
+        isMoving = false;
         y = transform.position.y;
         // path[0] is the start point, so the first target is index 1.
-        i = 1;
+        pathIdx = 1;
 
         givenSpeed = 20;
         givenTime = 3;
@@ -43,23 +43,23 @@ public class Tornado : WaitTimeBase {
     float givenSpeed;
     float givenTime;
 
-    int i;
+    int pathIdx;
 
     float y;
 
     float acc;
     int dirToPath;
-    Vector2 v1;
-    Vector2 v2;
-    float tmpTime;
-    float tmpTime2;
+    Vector2 forwardVelocity;
+    Vector2 sideDir;
+    float legTime;
+    float appearTimePassed;
     float appearTime;
     float appearSpeed;
-    Color tmpColor;
+    Color fadeColor;
 
-    float speed1;
-    float speed2;
-    bool OK;
+    float forwardSpeed;
+    float sideSpeed;
+    bool isMoving;
     bool isAppear;
 
     void WaitToGo()
@@ -71,20 +71,20 @@ public class Tornado : WaitTimeBase {
         // The toggle inside flips dirToPath to 1 before the first leg, so the first swing uses the
         // second side. Later legs alternate sides.
         AtPathPoint();
-        OK = true;
+        isMoving = true;
         isAppear = true;
 
-        tmpTime2 = 0;
+        appearTimePassed = 0;
         appearTime = 5;
         appearSpeed = 1 / appearTime;
         // The fade adds to this starting alpha. At 0.2 per second it rises by 1 over the 5 s.
-        tmpColor = renderObj.renderer.material.GetColor("_Color");
+        fadeColor = renderObj.renderer.material.GetColor("_Color");
     }
 
     void ZheDang()
     {
         // Stops movement while the effect and boss spawn run on timers.
-        OK = false;
+        isMoving = false;
 
         Vector3 pos = BossData.Instance.ZheDang.transform.position;
         Quaternion q = BossData.Instance.ZheDang.transform.rotation;
@@ -113,33 +113,33 @@ public class Tornado : WaitTimeBase {
     void AtPathPoint()
     {
         // After the last point, the leg ends and the finale starts instead.
-        if (i == path.Length)
+        if (pathIdx == path.Length)
         {
             ZheDang();
             return;
         }
-        v1 = new Vector2(path[i].x - transform.position.x, path[i].z - transform.position.z);
+        forwardVelocity = new Vector2(path[pathIdx].x - transform.position.x, path[pathIdx].z - transform.position.z);
         // Forward speed that covers the leg's straight distance in exactly givenTime.
-        speed1 = v1.magnitude / givenTime;
-        v1.Normalize();
+        forwardSpeed = forwardVelocity.magnitude / givenTime;
+        forwardVelocity.Normalize();
 
         dirToPath ^= 1;
         if (dirToPath == 0)
         {
-            v2.x = v1.y;
-            v2.y = -v1.x;
+            sideDir.x = forwardVelocity.y;
+            sideDir.y = -forwardVelocity.x;
         }
         else
         {
-            v2.x = -v1.y;
-            v2.y = v1.x;
+            sideDir.x = -forwardVelocity.y;
+            sideDir.y = forwardVelocity.x;
         }
-        v1 *= speed1;
+        forwardVelocity *= forwardSpeed;
 
-        speed2 = givenSpeed;
+        sideSpeed = givenSpeed;
 
-        tmpTime = 0;
-        i++;
+        legTime = 0;
+        pathIdx++;
     }
 
 	// Update is called once per frame
@@ -149,23 +149,23 @@ public class Tornado : WaitTimeBase {
         // Spins 180 degrees per second, also before it appears.
         transform.Rotate(Vector3.up * 180 * Time.deltaTime);
         CprToWaitTime();
-        if (OK)
+        if (isMoving)
         {
             if (isAppear)
             {
-                tmpTime2 += Time.deltaTime;
-                tmpColor.a += Time.deltaTime * appearSpeed;
-                renderObj.renderer.material.SetColor("_Color", tmpColor);
-                if (tmpTime2 > appearTime)
+                appearTimePassed += Time.deltaTime;
+                fadeColor.a += Time.deltaTime * appearSpeed;
+                renderObj.renderer.material.SetColor("_Color", fadeColor);
+                if (appearTimePassed > appearTime)
                 {
                     isAppear = false;
                 }
             }
-            transform.Translate(v1.x * Time.deltaTime, 0, v1.y * Time.deltaTime, Space.World);
-            transform.Translate(v2.x * speed2 * Time.deltaTime, 0, v2.y * speed2 * Time.deltaTime, Space.World);
-            speed2 += acc * Time.deltaTime;
-            tmpTime += Time.deltaTime;
-            if (tmpTime > givenTime)
+            transform.Translate(forwardVelocity.x * Time.deltaTime, 0, forwardVelocity.y * Time.deltaTime, Space.World);
+            transform.Translate(sideDir.x * sideSpeed * Time.deltaTime, 0, sideDir.y * sideSpeed * Time.deltaTime, Space.World);
+            sideSpeed += acc * Time.deltaTime;
+            legTime += Time.deltaTime;
+            if (legTime > givenTime)
             {
                 AtPathPoint();
             }
