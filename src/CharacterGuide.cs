@@ -189,8 +189,8 @@ public class CharacterGuide : MonoBehaviour
 	{
 		Vector3 v = rot.eulerAngles;
 
-		v.x = OperationController.NormalizePitch(v.x);
-		v.y = OperationController.NormalizePitch(v.y);
+		v.x = OperationController.NormalizeAngle(v.x);
+		v.y = OperationController.NormalizeAngle(v.y);
 	
 		if( MinDownAngle < v.x )
 		{

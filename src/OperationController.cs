@@ -151,12 +151,12 @@ public class OperationController : MonoBehaviour {
                 Vector2 target = Vector2.zero;
                 // This rescales the touch delta to this frame's duration. A zero touch deltaTime
                 // gives NaN or infinity, so the factor falls back to 1.
-                float tempF    = Time.deltaTime / tracker.deltaTime;
-                if (float.IsNaN(tempF) || float.IsInfinity(tempF))
+                float frameFeedRate    = Time.deltaTime / tracker.deltaTime;
+                if (float.IsNaN(frameFeedRate) || float.IsInfinity(frameFeedRate))
                 {
-                    tempF = 1;
+                    frameFeedRate = 1;
                 }
-                Vector2 result = tracker.deltaPosition * tempF;
+                Vector2 result = tracker.deltaPosition * frameFeedRate;
                 // A swipe turns the view 10 degrees per centimetre. At 96 dpi, a 96 px swipe is
                 // 2.54 cm, which gives 25.4 degrees.
                 target         = Convert(result, DistanceUnit.Pixels, DistanceUnit.Centimeters) * 10.0f;
@@ -167,8 +167,8 @@ public class OperationController : MonoBehaviour {
                 // Angles are made signed before clamping so they compare with the signed
                 // originEuler. Pitch stays between 30 degrees above and 10 below the start, and
                 // yaw within 20 degrees either side.
-                rot.x                 = Mathf.Clamp(NormalizePitch(rot.x + target.y), MaxUpAngle, MinDownAngle);
-                rot.y                 = Mathf.Clamp(NormalizePitch(rot.y + target.x), MinYawAngle, MaxYawAngle);
+                rot.x                 = Mathf.Clamp(NormalizeAngle(rot.x + target.y), MaxUpAngle, MinDownAngle);
+                rot.y                 = Mathf.Clamp(NormalizeAngle(rot.y + target.x), MinYawAngle, MaxYawAngle);
                 rot.z                 = 0;
                 RotateTrans.localEulerAngles = rot;
             }
@@ -243,7 +243,7 @@ public class OperationController : MonoBehaviour {
     /// <summary>
     /// Maps 350 to -10. Results are at most 180, and inputs at or below -180 are not wrapped up.
     /// </summary>
-    public static float NormalizePitch(float angle) {
+    public static float NormalizeAngle(float angle) {
         angle %= 360.0f;
         if (angle > 180.0f) {
             angle -= 360.0f;
@@ -305,15 +305,15 @@ public class OperationController : MonoBehaviour {
 	   Player.Instance.ResetHp();
         WeaponController.Instance.DoChangeWeapon();
 		IsShooting = false;
-		bool ret = false;
+		bool tutorialStarted = false;
 		// The tutorial is checked only for VIP players on levels with no boss. The trailer runs
 		// only if no tutorial started.
 		if (Player.Instance.IsVip() && EnemyController.GetBossId(SceneLoader.Instance.CurrentLevel) == -1) 
 		{
 			PoliceDogController.Instance.init();
-			ret = NewbieTutorialManager.Instance.checkTutorial(AutoGenerator.NodeTriggerCondition.VIPEnterLevel);
+			tutorialStarted = NewbieTutorialManager.Instance.checkTutorial(AutoGenerator.NodeTriggerCondition.VIPEnterLevel);
 		}
-		if(!ret)
+		if(!tutorialStarted)
 		{
 			// The aim is the player's once the start trailer ends; the shooting tutorial starts then.
 			TrailerManager.Instance.checkTrailer(SceneLoader.Instance.CurrentLevel, true, () => UIBattleManager.Instance.StartCoroutine(UIBattleManager.Instance.fireTutorialHandler()));
@@ -354,8 +354,8 @@ public class OperationController : MonoBehaviour {
     /// </summary>
     public bool IsOutOfSight(Quaternion rot) {
         Vector3 euler = rot.eulerAngles;
-        euler.x       = NormalizePitch(euler.x);
-        euler.y       = NormalizePitch(euler.y);
+        euler.x       = NormalizeAngle(euler.x);
+        euler.y       = NormalizeAngle(euler.y);
         if (MinDownAngle < euler.x) {
             return true;
         }

@@ -96,9 +96,9 @@ public class ViewWeaponDisplay : ViewBase
                     float lerp = -deltaUnits;
 
                     Vector3 currentRotate = RotateTrans.eulerAngles;
-                    // Both Lerp ends are the same value, so this just comes to NormalizePitch(y +
+                    // Both Lerp ends are the same value, so this just comes to NormalizeAngle(y +
                     // lerp).
-                    currentRotate.y = Mathf.Lerp(OperationController.NormalizePitch(currentRotate.y + lerp), OperationController.NormalizePitch(currentRotate.y + lerp), Time.deltaTime * 40.0f);
+                    currentRotate.y = Mathf.Lerp(OperationController.NormalizeAngle(currentRotate.y + lerp), OperationController.NormalizeAngle(currentRotate.y + lerp), Time.deltaTime * 40.0f);
 
                     ideaAngle = currentRotate.y;
                 }

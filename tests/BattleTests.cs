@@ -100,9 +100,9 @@ public class BattleTests
         Transform rig = OperationController.Instance.RotateTrans;
         Host.Touch(300, 400, 38, 0);
         Host.Frames(2);
-        Assert.InRange(OperationController.NormalizePitch(rig.localEulerAngles.y), 9f, 11f);
+        Assert.InRange(OperationController.NormalizeAngle(rig.localEulerAngles.y), 9f, 11f);
         Host.Frames(3);
-        Assert.Equal(20f, OperationController.NormalizePitch(rig.localEulerAngles.y), 3);
+        Assert.Equal(20f, OperationController.NormalizeAngle(rig.localEulerAngles.y), 3);
         Host.Release();
         Host.Frames(1);
         GroundEnemyAIBase enemy = Arrived();

@@ -29,11 +29,11 @@ public class RuleTests
     }
 
     [Fact]
-    public void NormalizePitchWrapsAboveHalfATurn()
+    public void NormalizeAngleWrapsAboveHalfATurn()
     {
-        Assert.Equal(-10f, OperationController.NormalizePitch(350f));
-        Assert.Equal(180f, OperationController.NormalizePitch(540f));
-        Assert.Equal(-170f, OperationController.NormalizePitch(-170f));
+        Assert.Equal(-10f, OperationController.NormalizeAngle(350f));
+        Assert.Equal(180f, OperationController.NormalizeAngle(540f));
+        Assert.Equal(-170f, OperationController.NormalizeAngle(-170f));
     }
 
     [Fact]
