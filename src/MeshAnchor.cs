@@ -36,9 +36,9 @@ public class MeshAnchor : MonoBehaviour
 
 	private void executeScale()
 	{
-		float ratio1 = Screen.width * 1f / Screen.height;
+		float screenRatio = Screen.width * 1f / Screen.height;
 		// Only x scales, by current aspect over design aspect: a 16:9 design on a 4:3 screen
 		// multiplies x by 0.75.
-		myTransform.localScale = new Vector3(defaultLocalScale.x * (ratio1 / ratio), defaultLocalScale.y, defaultLocalScale.z);
+		myTransform.localScale = new Vector3(defaultLocalScale.x * (screenRatio / ratio), defaultLocalScale.y, defaultLocalScale.z);
 	}
 }

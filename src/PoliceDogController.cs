@@ -36,7 +36,7 @@ public class PoliceDogController : MonoBehaviour {
 
     private Transform mainCameraTransform;
     private List<GroundEnemyAIBase> assailableEnemyList = new List<GroundEnemyAIBase>();
-    private float attackDistance = 350f;
+    private float attackSqrDistance = 350f;
     //外部调用
     public void init()
     {
@@ -62,8 +62,8 @@ public class PoliceDogController : MonoBehaviour {
     public void checkEnemyIsAssailable(GroundEnemyAIBase enemy)
     {
         // Compares squared distance against 350, so the effective radius is about 18.7 units.
-        float distance = Vector3.SqrMagnitude(enemy.AimCenter.position - mainCameraTransform.position);
-        if (distance <= attackDistance)
+        float sqrDistance = Vector3.SqrMagnitude(enemy.AimCenter.position - mainCameraTransform.position);
+        if (sqrDistance <= attackSqrDistance)
         {
             assailableEnemyList.Add(enemy);
         }

@@ -190,13 +190,13 @@ public class UIFirstLoadManager : UIManagerBase
 
     public void OnClickSettingButton()
     {
-        MsgSystemSettingBattle quitMsgBox = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.SystemSettingBattle) as MsgSystemSettingBattle;
-        quitMsgBox.Show();
+        MsgSystemSettingBattle settingBox = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.SystemSettingBattle) as MsgSystemSettingBattle;
+        settingBox.Show();
     }
 
     public void OnClickGMButton()
     {
-        MsgService quitMsgBox = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.Service) as MsgService;
-        quitMsgBox.Show(string.Empty);
+        MsgService serviceBox = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.Service) as MsgService;
+        serviceBox.Show(string.Empty);
     }
 }

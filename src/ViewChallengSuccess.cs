@@ -28,25 +28,25 @@ public class ViewChallengSuccess : ViewBase
           HpPercent.text = percent.ToString("P0");
           TimePassed = 0f;
           currentStar = 0;
-          // Despite its name, this holds the coin reward. One star pays 30% of DropCoin, rounded
+          // This holds the coin reward. One star pays 30% of DropCoin, rounded
           // down, for example 100 gives 30. Two stars pay 60%, three stars pay all of it, and any
           // other star count pays 0.
-          int stars = 0;
+          int rewardCoin = 0;
           switch (EnemyController.Instance.BattleStar())
           {
                case 1:
-                    stars = Mathf.FloorToInt(SceneLoader.Instance.CurrentCfgData.DropCoin*0.3f);
+                    rewardCoin = Mathf.FloorToInt(SceneLoader.Instance.CurrentCfgData.DropCoin*0.3f);
                     break;
                case 2:
-                    stars = Mathf.FloorToInt(SceneLoader.Instance.CurrentCfgData.DropCoin * 0.6f);
+                    rewardCoin = Mathf.FloorToInt(SceneLoader.Instance.CurrentCfgData.DropCoin * 0.6f);
                     break;
                case 3:
-                    stars = SceneLoader.Instance.CurrentCfgData.DropCoin;
+                    rewardCoin = SceneLoader.Instance.CurrentCfgData.DropCoin;
                     break;
           }
-          Player.Instance.Coin += stars;
+          Player.Instance.Coin += rewardCoin;
           Player.Instance.SaveArchive();  //会明显增加存档频率
-          Coin.text = stars.ToString();
+          Coin.text = rewardCoin.ToString();
           ShowView();
           // Continue is blocked for 1 second by WaitAnimationFinish.
           AnimationFinished = false;
@@ -82,8 +82,8 @@ public class ViewChallengSuccess : ViewBase
 
           if (Player.Instance.IsGetMoreStars)
           {
-               MsgRankUp p = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.RankUp) as MsgRankUp;
-               p.Show(string.Empty);
+               MsgRankUp rankUpBox = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.RankUp) as MsgRankUp;
+               rankUpBox.Show(string.Empty);
                CloseView();
           }
           else

@@ -33,8 +33,8 @@ public class ViewCoinRecharge : ViewBase
      /// </summary>
      public void OnServiceClicked()
      {
-          MsgService p = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.Service) as MsgService;
-          p.Show(string.Empty);
+          MsgService serviceBox = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.Service) as MsgService;
+          serviceBox.Show(string.Empty);
      }
 
      public void Show()

@@ -30,11 +30,11 @@ public class ViewRank : ViewBase {
 
         }
         List<RankArchive> rankList = Player.Instance.RankList;
-        RankArchive miniRank = Player.Instance.SelfRank;
+        RankArchive selfRank = Player.Instance.SelfRank;
         // A rank of 9 or better scrolls toward the top, e.g. rank 5 gives 4/20 = 0.2. Other ranks
         // sit centred.
-        if (miniRank.Rank <= 9) {
-            ClipPanel.SetDragAmount(0.5f, (miniRank.Rank - 1) / 20f, false);
+        if (selfRank.Rank <= 9) {
+            ClipPanel.SetDragAmount(0.5f, (selfRank.Rank - 1) / 20f, false);
         }
         else {
             ClipPanel.SetDragAmount(0.5f, 0.5f, false);
@@ -43,11 +43,11 @@ public class ViewRank : ViewBase {
         // The player takes the slot of the entry ranked one below, and that entry and all later
         // ones shift down one slot.
         for (int lp = 0; lp < 19; lp++) {
-            if (rankList[lp].Rank == miniRank.Rank + 1) {
-                Widgets[lp].FillData(miniRank, true);
+            if (rankList[lp].Rank == selfRank.Rank + 1) {
+                Widgets[lp].FillData(selfRank, true);
                 Widgets[lp + 1].FillData(rankList[lp], false);
             }
-            else if (rankList[lp].Rank > miniRank.Rank) {
+            else if (rankList[lp].Rank > selfRank.Rank) {
                 Widgets[lp + 1].FillData(rankList[lp], false);
 
             }

@@ -26,9 +26,9 @@ public class ViewTrailerManager : MonoBehaviour
 				// Setting the parent keeps the world position, so the prefab's local position is
 				// saved and then restored under ViewTutorialRoot.
 				GameObject obj = GameObject.Instantiate(pre) as GameObject;
-				Vector3 v3 = obj.transform.localPosition;
+				Vector3 localPosition = obj.transform.localPosition;
 				obj.transform.parent = ViewTutorialRoot.Instance.transform;
-				obj.transform.localPosition = v3;
+				obj.transform.localPosition = localPosition;
 				obj.transform.localScale = Vector3.one;
 				_Instance = obj.GetComponent<ViewTrailerManager>();
 			}

@@ -87,15 +87,15 @@ public class ViewTreasureBoxBattle : ViewBase
         BtnOpen.gameObject.SetActive(false);
 
         AudioManager.Instance.PlayClip("openbox_01", AudioManager.AudioType.sfx, false, 1f, false);
-        var go = UITweener.Begin<TweenRotation>(BoxClosed.gameObject, 0.8f);        
-        go.delay = 0;
-        go.from = new Vector3(0, 0, 0);
-        go.to = new Vector3(0, 0, 10);
-        go.method = UITweener.Method.BounceOut;
+        var tweener = UITweener.Begin<TweenRotation>(BoxClosed.gameObject, 0.8f);        
+        tweener.delay = 0;
+        tweener.from = new Vector3(0, 0, 0);
+        tweener.to = new Vector3(0, 0, 10);
+        tweener.method = UITweener.Method.BounceOut;
 
-        go.onFinished.Clear();
+        tweener.onFinished.Clear();
         // Clear() first, so that re-running the shake does not fire OnShackFinish more than once.
-        EventDelegate.Add(go.onFinished, OnShackFinish);
+        EventDelegate.Add(tweener.onFinished, OnShackFinish);
 
 
         // Rewards are rolled and granted to the player at once; the tweens only show them
@@ -156,29 +156,29 @@ public class ViewTreasureBoxBattle : ViewBase
         // 0.8 s shake has ended.
         widget.AnimDelay.SetDelay(1.50f + idx * 0.3f, false);
 
-        var go = UITweener.Begin<TweenPosition>(widget.gameObject, 0.5f);
+        var tweener = UITweener.Begin<TweenPosition>(widget.gameObject, 0.5f);
         // Setting value before from puts the widget at the start point at once, so it doesn't show
         // at zero during the delay.
-        go.value = new Vector3(0, 178, 0);
-        go.from = go.value;
-        go.to = GetBoxPosition(BoxCount, idx);
-        go.method = UITweener.Method.EaseInOut;
-        go.delay = 1.50f + idx * 0.3f;
+        tweener.value = new Vector3(0, 178, 0);
+        tweener.from = tweener.value;
+        tweener.to = GetBoxPosition(BoxCount, idx);
+        tweener.method = UITweener.Method.EaseInOut;
+        tweener.delay = 1.50f + idx * 0.3f;
 
-        var go1 = UITweener.Begin<TweenScale>(widget.gameObject, 0.5f);
-        go1.value = Vector3.zero;
-        go1.from = go1.value;
-        go1.to = Vector3.one;
-        go1.method = UITweener.Method.EaseInOut;
-        go1.delay = 1.50f + idx * 0.3f;
+        var tweener1 = UITweener.Begin<TweenScale>(widget.gameObject, 0.5f);
+        tweener1.value = Vector3.zero;
+        tweener1.from = tweener1.value;
+        tweener1.to = Vector3.one;
+        tweener1.method = UITweener.Method.EaseInOut;
+        tweener1.delay = 1.50f + idx * 0.3f;
 
-        go1.onFinished.Clear();
+        tweener1.onFinished.Clear();
 
         // Only the last widget's scale tween unlocks input, because it starts last and all tweens
         // last the same 0.5 s.
         if (idx == BoxCount - 1)
         {
-            EventDelegate.Add(go1.onFinished, OnLotteryAnimationFinished);
+            EventDelegate.Add(tweener1.onFinished, OnLotteryAnimationFinished);
         }
     }
 

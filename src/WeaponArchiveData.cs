@@ -326,17 +326,17 @@ public class WeaponArchiveData : SerializeAble
     {
         // Adds the number of levels actually gained across all three attributes to the achievement
         // count. For example, damage 2/5, speed 5/5 and range 1/3 add 3+0+2=5.
-        int retVal = 0;
-        retVal += GetWeaponMaxLevel(WeaponValueType.Demage) - DamageLevel;
+        int levelsGained = 0;
+        levelsGained += GetWeaponMaxLevel(WeaponValueType.Demage) - DamageLevel;
         DamageLevel = GetWeaponMaxLevel(WeaponValueType.Demage);
 
-        retVal += GetWeaponMaxLevel(WeaponValueType.Speed) - SpeedLevel;
+        levelsGained += GetWeaponMaxLevel(WeaponValueType.Speed) - SpeedLevel;
         SpeedLevel = GetWeaponMaxLevel(WeaponValueType.Speed);
 
-        retVal += GetWeaponMaxLevel(WeaponValueType.Range) - RangeLevel;
+        levelsGained += GetWeaponMaxLevel(WeaponValueType.Range) - RangeLevel;
         RangeLevel = GetWeaponMaxLevel(WeaponValueType.Range);
 
-        Player.Instance[AchieveType.LevelupWeapon].AchieveCount += retVal;
+        Player.Instance[AchieveType.LevelupWeapon].AchieveCount += levelsGained;
         Player.Instance.SaveArchive();
         Statistical.Instance.weaponOneToTop(ID);
 		MsgSuccess msgBox = MessageBoxManager.Instance.GetMessageBox(MsgBoxBase.MsgBoxType.Success) as MsgSuccess;

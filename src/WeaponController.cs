@@ -441,43 +441,43 @@ public class WeaponController : MonoBehaviour
             UIBattleManager.Instance.SetFrontAimVisible(false);
         }
 
-        WeaponData instance = this.CurrentWeaponData.PrototypeData;
+        WeaponData prototype = this.CurrentWeaponData.PrototypeData;
 
         var camera = Camera.main;
-        WeaponModel = ResourceRecycler.Instance.CreateModel(instance.Model, Vector3.one, Quaternion.identity, Vector3.one, true, camera.transform);
+        WeaponModel = ResourceRecycler.Instance.CreateModel(prototype.Model, Vector3.one, Quaternion.identity, Vector3.one, true, camera.transform);
         CurrWeaponCache = WeaponModel.GameObj.GetComponent<WeaponInstance>();
-        CurrWeaponCache.SetWeapon(instance.ID, instance.Type);
+        CurrWeaponCache.SetWeapon(prototype.ID, prototype.Type);
         CurrWeaponCache.Load();
         // Recalculate after SetWeapon and Load so cooldown and radius match the new equipped
         // weapon.
         RecalculateWeaponValues();
         
         // Empty effect names leave the slot null; hit code checks for null before playing.
-        if (string.IsNullOrEmpty(instance.HitEnemyEff))
+        if (string.IsNullOrEmpty(prototype.HitEnemyEff))
         {
             this.WeaponHitEnemyEff = null;
         }
         else
         {
-            this.WeaponHitEnemyEff = ResourceRecycler.Instance.CreateEffect(instance.HitEnemyEff, Vector3.zero, Quaternion.identity, Vector3.one, false, null);
+            this.WeaponHitEnemyEff = ResourceRecycler.Instance.CreateEffect(prototype.HitEnemyEff, Vector3.zero, Quaternion.identity, Vector3.one, false, null);
         }
 
-        if (string.IsNullOrEmpty(instance.HitBuildEff))
+        if (string.IsNullOrEmpty(prototype.HitBuildEff))
         {
             this.WeaponHitBuildEff = null;
         }
         else
         {
-            this.WeaponHitBuildEff = ResourceRecycler.Instance.CreateEffect(instance.HitBuildEff, Vector3.zero, Quaternion.identity, Vector3.one, false, null);
+            this.WeaponHitBuildEff = ResourceRecycler.Instance.CreateEffect(prototype.HitBuildEff, Vector3.zero, Quaternion.identity, Vector3.one, false, null);
         }
 
-        if (string.IsNullOrEmpty(instance.HitGroundEff))
+        if (string.IsNullOrEmpty(prototype.HitGroundEff))
         {
             this.WeaponHitGroundEff = null;
         }
         else
         {
-            this.WeaponHitGroundEff = ResourceRecycler.Instance.CreateEffect(instance.HitGroundEff, Vector3.zero, Quaternion.identity, Vector3.one, false, null);
+            this.WeaponHitGroundEff = ResourceRecycler.Instance.CreateEffect(prototype.HitGroundEff, Vector3.zero, Quaternion.identity, Vector3.one, false, null);
         }
     }
 
