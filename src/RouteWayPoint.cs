@@ -538,7 +538,7 @@ public class RouteWayPoint : MonoBehaviour
   
 
     /// <summary>
-    /// Empty hooks for subclasses; overrides call base first.
+    /// Hooks for subclasses; overrides call base first.
     /// </summary>
     public virtual void OnAllWaveEnemySpawnFinish(int wave)
     {
