@@ -28,9 +28,8 @@ public class ViewChallengSuccess : ViewBase
           HpPercent.text = percent.ToString("P0");
           TimePassed = 0f;
           currentStar = 0;
-          // This holds the coin reward. One star pays 30% of DropCoin, rounded
-          // down, for example 100 gives 30. Two stars pay 60%, three stars pay all of it, and any
-          // other star count pays 0.
+          // One star pays 30% of DropCoin, rounded down, for example 100 gives 30. Two stars pay
+          // 60%, three stars pay all of it, and any other star count pays 0.
           int rewardCoin = 0;
           switch (EnemyController.Instance.BattleStar())
           {
